@@ -1,0 +1,18 @@
+using UnityEngine;
+using Valsania.Entity;
+
+/// <summary>
+/// Start and Update have empty bodies, so this component does nothing at runtime.
+/// </summary>
+public class AddPosition_X : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	    
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// BringViewFace动画类型
+/// </summary>
+public enum BFViewAnimType
+{
+    BringIn,
+    BringBack,
+}
+
+/// <summary>
+/// Called with no arguments once an action completes.
+/// </summary>
+public delegate void FinishHandler();

@@ -1,0 +1,14 @@
+using BehaviorDesigner.Runtime.Tasks;
+using System;
+
+namespace BehaviorDesigner.Runtime
+{
+    [Serializable]
+    public class ExternalBehaviorTree : ExternalBehavior
+    {
+        public ExternalBehaviorTree()
+        {
+            
+        }
+    }
+}

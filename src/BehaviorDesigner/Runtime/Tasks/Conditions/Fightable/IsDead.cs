@@ -1,0 +1,29 @@
+using UnityEngine;
+namespace BehaviorDesigner.Runtime.Tasks.Conditions.Fightable
+{
+    [TaskCategory("Monster")]
+    public class IsDead : Conditional
+    {
+        Valsania.Entity.CharacterEntity _fighatbleEntity;
+
+        public override void OnAwake()
+        {
+            base.OnAwake();
+            if (Owner.mBaseEntity!= null)
+            {
+                _fighatbleEntity = (Valsania.Entity.CharacterEntity)Owner.mBaseEntity;
+            }
+        }
+
+        public override TaskStatus OnUpdate()
+        {
+
+            if (_fighatbleEntity.fightData.hp <= 0)
+            {
+                return TaskStatus.Success;
+            }
+            return TaskStatus.Failure;
+        }
+
+    }
+}

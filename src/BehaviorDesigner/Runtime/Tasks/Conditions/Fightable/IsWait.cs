@@ -1,0 +1,27 @@
+using UnityEngine;
+
+namespace BehaviorDesigner.Runtime.Tasks.Conditions.Fightable
+{
+    [TaskCategory("Monster")]
+    public class IsWait : Conditional
+    {
+
+        Valsania.Entity.CharacterEntity _fighatbleEntity;
+        public override void OnAwake()
+        {
+            base.OnAwake();
+            if (Owner.mBaseEntity!= null)
+            {
+                _fighatbleEntity = (Valsania.Entity.CharacterEntity)Owner.mBaseEntity;
+            }
+        }
+        public override TaskStatus OnUpdate()
+        {
+            if (_fighatbleEntity.state == Valsania.Entity.StateType.WaitState)
+            {
+                return TaskStatus.Success;
+            }
+            return TaskStatus.Failure;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+namespace BehaviorDesigner.Runtime.Tasks.Conditions.Fightable
+{
+    [TaskCategory("Monster")]
+    public class IsXInRang : Conditional
+    {
+        public SharedFloat x;
+        Valsania.Entity.CharacterEntity _fighatbleEntity;
+        public override void OnAwake()
+        {
+            base.OnAwake();
+            if (Owner.mBaseEntity != null)
+            {
+                _fighatbleEntity = (Valsania.Entity.CharacterEntity)Owner.mBaseEntity;
+            }
+        }
+        public override TaskStatus OnUpdate()
+        {
+            if (_fighatbleEntity == null)
+            {
+                return TaskStatus.Failure;
+            }
+            if (_fighatbleEntity.GetPosition().x < x.Value)
+            {
+                return TaskStatus.Success;
+            }
+            return TaskStatus.Failure;
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+namespace BehaviorDesigner.Runtime.Tasks.Conditions.Fightable
+{
+    [TaskCategory("Monster")]
+    public class IsZuanchu : Conditional
+    {
+        Valsania.Entity.CharacterEntity _fighatbleEntity;
+        public override void OnAwake()
+        {
+            base.OnAwake();
+            if (Owner.mBaseEntity!= null)
+            {
+                _fighatbleEntity = (Valsania.Entity.CharacterEntity)Owner.mBaseEntity;
+            }
+        }
+        public override TaskStatus OnUpdate()
+        {
+            if (_fighatbleEntity == null)
+            {
+                return TaskStatus.Failure;
+            }
+            if (_fighatbleEntity.characterInfo.isZuanchu)
+            {
+                return TaskStatus.Success;
+            }
+            return TaskStatus.Failure;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows or clears the selected look of an element.
+/// </summary>
+public interface IToggleState
+{
+	void ToggleState(bool isSelect);
+}

@@ -1,0 +1,23 @@
+using Valsania.GameObjects;
+using Valsania.Scene;
+using UnityEngine;
+using Util;
+
+namespace Valsania.Manager
+{
+    public class GuideManager
+    {
+        
+        public GuideManager()
+        {
+            
+        }
+
+        /// <summary>
+        /// The body is empty, so calls have no effect.
+        /// </summary>
+        public void Show(string name)
+        {
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using Valsania.Entity;
+using Valsania.Manager;
+
+namespace Valsania.Talent
+{
+    /// <summary>
+    /// 三只金蛙-浅唱觉醒天赋
+    /// </summary>
+    public class QLFSAwakeTalent : BaseTalentNode
+    {
+        /// <summary>
+        /// Skill ids for levels 1 to 4.
+        /// </summary>
+        public int skill1 = 20405;
+        public int skill2 = 20406;
+        public int skill3 = 20407;
+        public int skill4 = 20408;
+
+        public QLFSAwakeTalent()
+        {
+
+            talentType = TalentType.QLFSAwakeTalent;
+        }
+
+        /// <summary>
+        /// Each level replaces the whole skill list with one id. Level 0 keeps the existing list
+        /// and still returns true. model.data[0] must be a CharacterEntity.
+        /// </summary>
+        public override bool Deal(TalentModel model)
+        {
+            base.Deal(model);
+            CharacterEntity character = (CharacterEntity)model.data[0];
+
+            if (talentLevel == 1)
+            {
+                character.skillList.Clear();
+                character.skillList.Add(skill1);
+            }
+            else if (talentLevel == 2)
+            {
+                character.skillList.Clear();
+                character.skillList.Add(skill2);
+            }
+            else if (talentLevel == 3)
+            {
+                character.skillList.Clear();
+                character.skillList.Add(skill3);
+            }
+            else if (talentLevel == 4)
+            {
+                character.skillList.Clear();
+                character.skillList.Add(skill4);
+            }
+            return true;
+        }
+    }
+}
