@@ -253,7 +253,7 @@ public class AudioManager
         clipList.Add(item);
     }
 
-    public void PlayAudio(string audioName, bool isLoop, Transform parent, bool isMusic = false)
+    public void PlayAudio(string audioName, bool isLoop = false, Transform parent = null, bool isMusic = false)
     {
         if (audioClipMap.ContainsKey(audioName))
         {

@@ -8,6 +8,7 @@ public enum BFViewAnimType
 {
     BringIn,
     BringBack,
+    Normal = BringIn, // the view anims' name for BringIn
 }
 
 /// <summary>

@@ -58,7 +58,7 @@ public class BaseTaskItem
     /// </summary>
     public virtual bool IsFinish(object[] data)
     {
-        if (taskFinishType != TaskFinishType.NotFinish)
+        if (taskFinishType != TaskFinishType.UnFinish)
         {
             return true;
         }

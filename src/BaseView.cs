@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using UnityEngine.UI;
-using Table;
 using Valsania.Talent;
 
 /// <summary>

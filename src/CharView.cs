@@ -3,7 +3,6 @@ using Horizon.Model;
 using Horizon.SkillEditor;
 using System.Collections;
 using System.Collections.Generic;
-using Tools.AnimatorPlayHelp;
 using UnityEngine;
 using UnityEngine.UI;
 

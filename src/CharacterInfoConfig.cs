@@ -3,7 +3,6 @@ using System;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Linq;
-using Horizon.Logic;
 using Horizon.Model;
 using Valsania.Entity;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Horizon.Logic;
 
 /// <summary>
 /// Holds no fields, so dataMap is never filled by any code shown here.

@@ -3,7 +3,6 @@ using System;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Linq;
-using Horizon.Logic;
 /// <summary>
 /// One stat row for a character type at one level, stored under type and then level.
 /// </summary>

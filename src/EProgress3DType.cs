@@ -14,4 +14,7 @@ public enum EProgress3DType
     PlayerBlue,         // 玩家蓝
     PlayerRed,          // 玩家红
     PlayerPurple,       // 玩家紫
+    MonsterBoss,        // boss monster
+    PlayerEnemyHead,    // enemy's summon
+    PlayerHead,         // player's summon
 }

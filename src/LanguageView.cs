@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using Valsania.Manager;
 
 /// <summary>
 /// Language picker with ten language buttons, each showing a child marker image while its language

@@ -38,7 +38,7 @@ public class LoseView : BaseView {
         bgBtn.onClickAction = null;
         StartCoroutine(BGBtnCor());
 
-        if (LanguageManager.Language == LanguageType.Chinese || LanguageManager.Language == LanguageType.fanwen) {
+        if (LanguageManager.Language == LanguageType.chinese || LanguageManager.Language == LanguageType.fanwen) {
             winLogo.gameObject.SetActive(true);
             winLogoEnglish.gameObject.SetActive(false);
         } else {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using BF;
 
 public class NormalAlphaViewAnim : BaseSwitchViewAnim
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using DG.Tweening.Core;
-using BF;
 
 public class NormalSwitchViewAnim : BaseSwitchViewAnim
 {

@@ -99,7 +99,7 @@ public class ShopArticleItem : MonoBehaviour
                 zuanshiImage.gameObject.SetActive(false);
                 zuanshiPayText.gameObject.SetActive(false);
                 payText.gameObject.SetActive(true);
-                if (LanguageManager.Language == Language.CHINESE)
+                if (LanguageManager.Language == LanguageType.chinese)
                 {
                     payText.text = TranslateConfig.GetLValue(config.pay);
                 }else

@@ -1,11 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using Table;
 using Valsania.Manager;
 using Valsania.Talent;
 using System.Collections;
-using Valsania.View;
 
 /// <summary>
 /// Shows one talent node. Level 0 counts as locked, and each level from 1 up shows its own star.

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine.Networking;
 using UnityEngine;
-using Valsania.Data;
 
 public class TalentViewAction : BaseViewAction
 {

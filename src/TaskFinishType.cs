@@ -1,7 +1,6 @@
 using UnityEngine;
 using Horizon.Model;
 using Valsania.Manager;
-using Horizon.XmlLoad;
 
 /// <summary>
 /// Values 0 to 2 are implied by the order; keep it to match stored data.

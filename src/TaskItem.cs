@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Table;
 using Valsania.Manager;
 using DG.Tweening;
 using System.Collections;

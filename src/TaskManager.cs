@@ -48,7 +48,7 @@ public class TaskManager
 	/// <summary>
 	/// Every task of the given type sees the same data.
 	/// </summary>
-	public void CheckTaskFinish(TaskType taskType,object[] data)
+	public void CheckTaskFinish(TaskType taskType,params object[] data)
 	{
 		for (int i = 0; i < taskList.Count; i++) {
 			if (taskList [i].model.taskType == taskType) {

@@ -1,7 +1,5 @@
 using DG.Tweening;
 using Valsania.Manager;
-using RapidGUI;
-using Ui3d;
 using UnityEngine;
 using UnityEngine.UI;
 

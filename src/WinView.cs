@@ -56,7 +56,7 @@ public class WinView : BaseView
 
         switch (LanguageManager.Language)
         {
-            case LanguageType.ch:
+            case LanguageType.chinese:
             case LanguageType.fanwen:
                 winLogo.gameObject.SetActive(true);
                 winLogoEnglish.gameObject.SetActive(false);

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using DG.Tweening;
 using UnityEngine.EventSystems;
-using Utils;
 namespace Horizon
 {
     //NoramlSprite隐藏 HoverSprite 显示

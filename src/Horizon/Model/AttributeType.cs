@@ -63,5 +63,8 @@ namespace Horizon.Model
         SPEED_FINAL,
 
         COUNT,
+
+        // Set while a unit stands in the front row (ChangeFrontEvent); it lies past COUNT.
+        nongdu,
     }
 }

@@ -218,7 +218,7 @@ namespace Horizon.SkillEditor
                     skillEvent.hitBuffIDList = GetBuffRateInfoList(sb);
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.MISSILE)
+                else if (type == (int)SkillEventType.Missile)
                 {
                     MissileSkillEventModel skillEvent = new MissileSkillEventModel();
                     skillEvent.eventType = (SkillEventType)type;
@@ -236,12 +236,12 @@ namespace Horizon.SkillEditor
                     skillEvent.hitBuffIDList = GetBuffRateInfoList(sb);
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.ATTACK)
+                else if (type == (int)SkillEventType.Attack)
                 {
                     AttackSkillEventModel skillEvent = new AttackSkillEventModel();
                     skillEvent.eventType = (SkillEventType)type;
                     skillEvent.rate = sb.GetFloat();
-                    // ATTACK reads its hit amounts inline, in the same field order as
+                    // Attack reads its hit amounts inline, in the same field order as
                     // GetHitAmountsInfo.
                     skillEvent.hitAmountsInfo.attackAmountsType = (AttackAmountsType)sb.GetInt();
                     skillEvent.hitAmountsInfo.numbers = sb.GetInt();
@@ -260,11 +260,11 @@ namespace Horizon.SkillEditor
                     skillEvent.targetTypeList = GetTargetList(sb);
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.ADDBUFF)
+                else if (type == (int)SkillEventType.AddBuff)
                 {
                     AddBuffSkillEventModel skillEvent = new AddBuffSkillEventModel();
                     // The buff list has its own delimiters, with a Jump before and after each buff
-                    // item. This differs from PLAY_ANIMATION_BY_TARGET_POSITION and DIVIDE_BODY,
+                    // item. This differs from PlayAnimationByTargetPosition and DivideBody,
                     // whose items are read without any Jump.
                     int buffCount = sb.GetInt();
                     sb.Jump();
@@ -283,7 +283,7 @@ namespace Horizon.SkillEditor
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.EFFECT)
+                else if (type == (int)SkillEventType.Effect)
                 {
                     EffectSkillEventModel skillEvent = new EffectSkillEventModel();
                     skillEvent.eventType = (SkillEventType)type;
@@ -292,26 +292,26 @@ namespace Horizon.SkillEditor
                     skillEvent.socket = sb.GetInt();
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.SKILL_FINISH)
+                else if (type == (int)SkillEventType.SkillFinish)
                 {
                     SkillFinishSkillEventModel skillEvent = new SkillFinishSkillEventModel();
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.START_MOVE)
+                else if (type == (int)SkillEventType.StartMove)
                 {
                     StartMoveSkillEventModel skillEvent = new StartMoveSkillEventModel();
                     skillEvent.speed = sb.GetFloat();
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.END_MOVE)
+                else if (type == (int)SkillEventType.EndMove)
                 {
                     EndMoveSkillEventModel skillEvent = new EndMoveSkillEventModel();
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.CHANGE_NORMAL_ANIMATION)
+                else if (type == (int)SkillEventType.ChangeSkill)
                 {
                     ChangeSkillEventModel skillEvent = new ChangeSkillEventModel();
                     skillEvent.duration = sb.GetFloat();
@@ -338,7 +338,7 @@ namespace Horizon.SkillEditor
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.CREATE_CRYSTAL)
+                else if (type == (int)SkillEventType.CallBeatenObject)
                 {
                     CallBeatenObjectSkillEventModel skillEvent = new CallBeatenObjectSkillEventModel();
                     skillEvent.areaPositionInfo = SetPositionInfo(sb);
@@ -349,13 +349,13 @@ namespace Horizon.SkillEditor
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.SPECIAL_SKILL_FINISH)
+                else if (type == (int)SkillEventType.SpecialSkillFinish)
                 {
                     SpecialSkillFinishSkillEventModel skillEvent = new SpecialSkillFinishSkillEventModel();
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.MOVE_TO_ENEMY)
+                else if (type == (int)SkillEventType.Move)
                 {
                     MoveToEnemySkillEventModel skillEvent = new MoveToEnemySkillEventModel();
                     skillEvent.moveTofront = sb.GetBool();
@@ -364,7 +364,7 @@ namespace Horizon.SkillEditor
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.FIND_TARGETS)
+                else if (type == (int)SkillEventType.FindTarget)
                 {
                     FindTargetsSkillEventModel skillEvent = new FindTargetsSkillEventModel();
                     skillEvent.number = sb.GetInt();
@@ -372,7 +372,7 @@ namespace Horizon.SkillEditor
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if ((int)SkillEventType.ATTACK_BY_TURN == type)
+                else if ((int)SkillEventType.AttackByTurn == type)
                 {
                     AttackByTurnSkillEventModel skillEvent = new AttackByTurnSkillEventModel();
                     skillEvent.effectSocket = sb.GetInt();
@@ -390,7 +390,7 @@ namespace Horizon.SkillEditor
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.LIGHTING)
+                else if (type == (int)SkillEventType.Lighting)
                 {
                     LightingSkillEventModel skillEvent = new LightingSkillEventModel();
                     skillEvent.eventType = (SkillEventType)type;
@@ -411,7 +411,7 @@ namespace Horizon.SkillEditor
                     skillEvent.hitBuffList = GetBuffRateInfoList(sb);
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.CALL_ENTITY)
+                else if (type == (int)SkillEventType.CallEntity)
                 {
                     CallEntitySkillEventModel skillEvent = new CallEntitySkillEventModel();
                     skillEvent.eventType = (SkillEventType)type;
@@ -456,19 +456,19 @@ namespace Horizon.SkillEditor
                     skillEvent.crt_percnet = sb.GetFloat();
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.SET_DARK)
+                else if (type == (int)SkillEventType.SetDark)
                 {
                     SetDarkSkillEventModel skillEvent = new SetDarkSkillEventModel();
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.SET_BRIGHT)
+                else if (type == (int)SkillEventType.SetBright)
                 {
                     SetBrightSkillEventModel skillEvent = new SetBrightSkillEventModel();
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.AREA_RANDOM_ATTACK)
+                else if (type == (int)SkillEventType.AreaRandomAttack)
                 {
                     AreaRandomAttackSkillEventModel skillEvent = new AreaRandomAttackSkillEventModel();
                     skillEvent.duration = sb.GetFloat();
@@ -488,7 +488,7 @@ namespace Horizon.SkillEditor
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.SLOW_ANIMATION)
+                else if (type == (int)SkillEventType.SlowAnimation)
                 {
                     SlowAnimationSkillEventModel skillEvent = new SlowAnimationSkillEventModel();
                     skillEvent.speed = sb.GetFloat();
@@ -496,14 +496,14 @@ namespace Horizon.SkillEditor
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.CHANGE_FRONT)
+                else if (type == (int)SkillEventType.ChangeFront)
                 {
                     ChangeFrontSkillEventModel skillEvent = new ChangeFrontSkillEventModel();
                     skillEvent.duration = sb.GetFloat();
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.POST_EFFECT)
+                else if (type == (int)SkillEventType.PostEffect)
                 {
                     PostEffectSkillEventModel skillEvent = new PostEffectSkillEventModel();
                     skillEvent.eventType = (SkillEventType)type;
@@ -511,33 +511,33 @@ namespace Horizon.SkillEditor
                     skillEvent.motionBlurDuration = sb.GetFloat();
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.START_OTHERS_ANIMATION)
+                else if (type == (int)SkillEventType.StartOthersAnimation)
                 {
                     StartOthersAnimationSkillEventModel skillEvent = new StartOthersAnimationSkillEventModel();
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.STOP_OTHERS_ANIMATION)
+                else if (type == (int)SkillEventType.StopOthersAnimation)
                 {
                     StopOthersAnimationSkillEventModel skillEvent = new StopOthersAnimationSkillEventModel();
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.FLY_TO_ENEMY_WITH_JIHUO)
+                else if (type == (int)SkillEventType.FlyToEnemyWithJihuo)
                 {
                     FlyToEnemyWithJihuoSkillEventModel skillEvent = new FlyToEnemyWithJihuoSkillEventModel();
                     skillEvent.eventType = (SkillEventType)type;
                     skillEvent.flyWaitTime = sb.GetFloat();
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.PLAY_AUDIO)
+                else if (type == (int)SkillEventType.PlayAudio)
                 {
                     PlayAudioSkillEventModel skillEvent = new PlayAudioSkillEventModel();
                     skillEvent.eventType = (SkillEventType)type;
                     skillEvent.audioPath = sb.GetString();
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.LASER)
+                else if (type == (int)SkillEventType.Laser)
                 {
                     LaserSkillEventModel skillEvent = new LaserSkillEventModel();
                     skillEvent.laserName = sb.GetString();
@@ -552,14 +552,14 @@ namespace Horizon.SkillEditor
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.XUNHUA)
+                else if (type == (int)SkillEventType.Xunhua)
                 {
                     XunhuaSkillEventModel skillEvent = new XunhuaSkillEventModel();
                     skillEvent.duration = sb.GetFloat();
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if ((int)SkillEventType.PLAY_ANIMATION_BY_TARGET_POSITION == type)
+                else if ((int)SkillEventType.PlayAnimationByTargetPosition == type)
                 {
                     PlayAnimationByTargetPositionEventModel skillEvent = new PlayAnimationByTargetPositionEventModel();
                     skillEvent.index = sb.GetInt();
@@ -578,7 +578,7 @@ namespace Horizon.SkillEditor
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.MOVE_TO_RANDOM_POS)
+                else if (type == (int)SkillEventType.MoveToRandomPosition)
                 {
                     MoveToRandomPositionModel skillEvent = new MoveToRandomPositionModel();
                     skillEvent.isToPosition = sb.GetBool();
@@ -591,7 +591,7 @@ namespace Horizon.SkillEditor
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.CHANGE_BODY)
+                else if (type == (int)SkillEventType.ChangeBody)
                 {
                     ChangeBodySkillEventModel skillEvent = new ChangeBodySkillEventModel();
                     skillEvent.path = sb.GetString();
@@ -599,7 +599,7 @@ namespace Horizon.SkillEditor
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.DIVIDE_BODY)
+                else if (type == (int)SkillEventType.DivideBody)
                 {
                     DivideBodySkillEventModel skillEvent = new DivideBodySkillEventModel();
                     int length = sb.GetInt();
@@ -612,14 +612,14 @@ namespace Horizon.SkillEditor
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.SET_CAN_BE_ATTACK)
+                else if (type == (int)SkillEventType.SetCanBeAttack)
                 {
                     SetCanBeAttackSkillEventModel skillEvent = new SetCanBeAttackSkillEventModel();
                     skillEvent.canbeAttack = sb.GetBool();
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.Bing_BOSS)
+                else if (type == (int)SkillEventType.BingBossMoveToTarget)
                 {
                     BingBossMoveToTargetModel skillEvent = new BingBossMoveToTargetModel();
                     skillEvent.isMoveToPosition = sb.GetBool();
@@ -641,7 +641,7 @@ namespace Horizon.SkillEditor
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.THROW_TARGET)
+                else if (type == (int)SkillEventType.Throw)
                 {
                     ThrowSkillEventModel skillEvent = new ThrowSkillEventModel();
                     skillEvent.socket = sb.GetInt();
@@ -679,7 +679,7 @@ namespace Horizon.SkillEditor
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if (type == (int)SkillEventType.KUANGBAO)
+                else if (type == (int)SkillEventType.Kuangbao)
                 {
                     KuangbaoSkillEventModel skillEvent = new KuangbaoSkillEventModel();
                     skillEvent.speed = sb.GetFloat();
@@ -687,7 +687,7 @@ namespace Horizon.SkillEditor
                     skillEvent.eventType = (SkillEventType)type;
                     skillEventList.Add(skillEvent);
                 }
-                else if(type == (int)SkillEventType.AttackKillShuijing)
+                else if(type == (int)SkillEventType.KillShuijing)
                 {
                     KillShuijingSkillEventModel skillEvent = new KillShuijingSkillEventModel();
                     skillEvent.eventType = (SkillEventType)type;
@@ -704,7 +704,7 @@ namespace Horizon.SkillEditor
             return skillEventList;
         }
         /// <summary>
-        /// Extra fields follow only for Owner (socket id) and target (find type, useSelected,
+        /// Extra fields follow only for socket (socket id) and target (find type, useSelected,
         /// index). Every other position type reads just the type, angle and distance.
         /// </summary>
         static PositionInfo SetPositionInfo(StringBuffer sb)
@@ -713,7 +713,7 @@ namespace Horizon.SkillEditor
             positionInfo.positionType = (PositionType)sb.GetInt();
             positionInfo.originalAngle = sb.GetFloat();
             positionInfo.originalDistance = sb.GetFloat();
-            if (positionInfo.positionType == PositionType.Owner)
+            if (positionInfo.positionType == PositionType.socket)
             {
                 positionInfo.socketID = sb.GetInt();
             }

@@ -889,7 +889,7 @@ namespace Horizon.SkillEditor
         }
 
         /// <summary>
-        /// Each move writes its time and type first; crand and any unlisted type add nothing more.
+        /// Each move writes its time and type first; still and any unlisted type add nothing more.
         /// </summary>
         static void SetMoveInfo(StringBuffer sb, List<BaseMoveInfo> moveInfoList)
         {
@@ -906,7 +906,7 @@ namespace Horizon.SkillEditor
                 MoveType args = moveInfo.moveType;
                 sb.SetInt((int)args);
 
-                if (args == MoveType.crand)
+                if (args == MoveType.still)
                 {
                 }
                 else if (args == MoveType.line)

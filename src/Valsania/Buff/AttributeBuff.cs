@@ -1,17 +1,9 @@
 using UnityEngine;
 using Horizon.Model;
 using System.Collections.Generic;
-using Horizon.XLS;
 using Valsania.Entity;
 using Valsania.Buff;
-using Valsania.Server;
 using Valsania.Components;
-using Valsania.UI;
-using Valsania.Message;
-using Valsania.Template;
-using Valsania.Exceptions;
-using Horizon.Live;
-using Valsania.Staging;
 
 
 namespace Valsania.Buff
@@ -71,7 +63,7 @@ namespace Valsania.Buff
 			
 			if (attributeBuffItem.attributeType == AttributeType.HP)
             {
-                // A cursed target turns a positive flat HP change into a loss. HP_PERCENT has no
+                // A cursed target turns a positive flat HP change into a loss. MAX_HP_PER has no
                 // such check.
                 if (m.positive && attributeBuff.target.characterInfo.curse)
                 {
@@ -110,7 +102,7 @@ namespace Valsania.Buff
                 }
                 attributeBuff.target.fightData.maxHP = realHP;
             }
-            else if (attributeBuffItem.attributeType == AttributeType.HP_PERCENT)
+            else if (attributeBuffItem.attributeType == AttributeType.MAX_HP_PER)
             {
 				long hp = attributeBuff.target.fightData.maxHP;
 				// Percent of maxHP, truncated toward zero: maxHP 2000, temp -15 gives -300.
@@ -154,7 +146,7 @@ namespace Valsania.Buff
         {
 			AttributeBuffModel m = (AttributeBuffModel)attributeBuff.model;
 			
-            if (attributeBuffItem.attributeType == AttributeType.HP || attributeBuffItem.attributeType == AttributeType.HP_PERCENT)
+            if (attributeBuffItem.attributeType == AttributeType.HP || attributeBuffItem.attributeType == AttributeType.MAX_HP_PER)
             {
 				attributeBuff.target.ShowProgress();
             }
@@ -190,7 +182,7 @@ namespace Valsania.Buff
                     }
                     attributeBuff.target.fightData.maxHP = realHP;
                 }
-                else if (attributeBuffItem.attributeType == AttributeType.HP_PERCENT)
+                else if (attributeBuffItem.attributeType == AttributeType.MAX_HP_PER)
                 {
 					long hp = attributeBuff.target.fightData.hp;
 					long maxHp = attributeBuff.target.fightData.maxHP;

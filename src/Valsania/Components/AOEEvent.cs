@@ -40,7 +40,7 @@ namespace Valsania.Components
                 CreateAOEEntity(position, direction, aoeModel, target);
             }
             // socketposition
-            else if (aoeModel.areaPositionInfo.positionType == PositionType.socketPosition)
+            else if (aoeModel.areaPositionInfo.positionType == PositionType.socket)
             {
                 // Socket -1 or an index past the end of the list means no socket, so nothing is
                 // spawned.

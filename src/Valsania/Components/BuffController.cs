@@ -158,11 +158,11 @@ namespace Valsania.Components
                     if (model.id == buff.model.id)
                     {
                         // Repeats of the same attribute id follow buffAddType until max stacks;
-                        // NotCompate leaves the existing buff unchanged. The incoming instance is
+                        // None leaves the existing buff unchanged. The incoming instance is
                         // never added.
                         if (attrBuff.addCount < model.max)
                         {
-                            if (model.buffAddType == BuffAddType.NotCompate)
+                            if (model.buffAddType == BuffAddType.None)
                             {
 
                             }

@@ -23,7 +23,7 @@ namespace Valsania.Components
             CallEntitySkillEventModel cmodel = model as CallEntitySkillEventModel;
             Vector3 position = Vector3.zero;
 
-            if (cmodel.positionType == PositionType.socketPosition)
+            if (cmodel.positionType == PositionType.socket)
             {
                 // The x offset points the way the caster faces. Enemies and allies read flipX in
                 // opposite ways.

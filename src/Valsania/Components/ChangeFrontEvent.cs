@@ -23,7 +23,7 @@ namespace Valsania.Components
 			
 			Main.GetSelfTeamManager().frontList.Add(_entity);
 
-			_entity.fightData.setAttr(AttributeType.nongdu, 200);
+			_entity.fightData.setAttr((short)AttributeType.nongdu, 200);
 				
 			_entity.StartCoroutine(ChangeFrontTick(curModel.duration));
 		}
@@ -82,7 +82,7 @@ namespace Valsania.Components
 
 			// nongdu is reset only after the full 1.25 s return animation, and never if the
 			// coroutine exits early above.
-			_entity.fightData.setAttr(AttributeType.nongdu, 0);
+			_entity.fightData.setAttr((short)AttributeType.nongdu, 0);
 		}
 	}
 }

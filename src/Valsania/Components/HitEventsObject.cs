@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using GameEditor;
-using Horizon.GameEntity;
 using Horizon.Model;
 
 namespace Valsania.Components

@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using Valsania.Entity;
-using Valsania.PublicData;
 using UnityEngine;
-using Valsania.Equipment;
 
 namespace Valsania.Components
 {

@@ -1,6 +1,4 @@
-using Valsania.Config;
 using Valsania.Entity;
-using Valsania.Utility;
 using Horizon.Model;
 using System.Collections.Generic;
 using UnityEngine;

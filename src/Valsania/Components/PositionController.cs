@@ -4,7 +4,6 @@ using Horizon.PathFinding;
 using Vector3 = UnityEngine.Vector3;
 using Random = UnityEngine.Random;
 using Grid = Horizon.PathFinding.Grid;
-using Touchboard;
 
 
 namespace Valsania.Components

@@ -1,5 +1,4 @@
 using Valsania.Manager;
-using Valsania.Utility;
 using Horizon.Model;
 using System.Collections;
 using UnityEngine;
@@ -17,7 +16,7 @@ namespace Valsania.Components
         {
             base.OnEventStart();
             PostEffectSkillEventModel postEffectModel = model as PostEffectSkillEventModel;
-            if(postEffectModel.postType == PostEffectType.MotionBlur)
+            if(postEffectModel.postType == PostType.motionBlur)
             {
                 // Assumes MotionBlurEffects exists on Camera.main; the blur follows this entity
                 // for the model's duration.

@@ -1,4 +1,3 @@
-using Furnace.Component.Buff.Model;
 using Horizon.Model;
 
 namespace Valsania.Components

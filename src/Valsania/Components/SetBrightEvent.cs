@@ -1,6 +1,4 @@
 using Valsania.Manager;
-using Valsania.Utility;
-using Horizon.Controller;
 using Horizon.Model;
 
 namespace Valsania.Components

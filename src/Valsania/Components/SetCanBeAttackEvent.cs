@@ -1,7 +1,5 @@
 using Valsania.Entity;
 using Valsania.Manager;
-using Valsania.Utility;
-using Horizon.Controller;
 using Horizon.Model;
 
 namespace Valsania.Components

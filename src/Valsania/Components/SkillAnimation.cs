@@ -1,6 +1,5 @@
 using UnityEngine;
 using GameEditor;
-using Horizon.GameEntity;
 using Valsania.Entity;
 using Horizon.Model;
 using System;

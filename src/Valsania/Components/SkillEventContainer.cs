@@ -2,7 +2,6 @@ using Valsania.Entity;
 using Valsania.Components;
 using System;
 using System.Collections.Generic;
-using Valsania.Utility;
 
 namespace Valsania.Components
 {

@@ -4,8 +4,6 @@ using Horizon.Model;
 using UnityEngine;
 using System;
 using Valsania.Manager;
-using Valsania.Manager.StageManager;
-using Valsania.Utility;
 using System.Collections;
 
 namespace Valsania.Components

@@ -1,5 +1,4 @@
 using Valsania.Manager;
-using Valsania.Utility;
 using Horizon.Model;
 
 namespace Valsania.Components

@@ -1,9 +1,5 @@
-using Configs;
-using Valsania.Config;
 using Valsania.Entity;
 using Valsania.Manager;
-using Valsania.Utility;
-using Horizon.Controller;
 using Horizon.Model;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,10 +1,5 @@
-using Configs;
-using Valsania.Config;
 using Valsania.Entity;
 using Valsania.Manager;
-using Valsania.Utility;
-using Furnace.Component.Buff.Model;
-using Horizon.Controller;
 using Horizon.Model;
 
 namespace Valsania.Components

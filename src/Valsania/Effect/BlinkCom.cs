@@ -1,5 +1,3 @@
-using Valsania.Ticker;
-using Valsania.Utils;
 using System.Collections;
 using System.Collections.Generic;
 using Valsania;

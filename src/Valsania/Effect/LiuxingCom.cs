@@ -1,5 +1,3 @@
-using Valsania.Ticker;
-using Valsania.Utils;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

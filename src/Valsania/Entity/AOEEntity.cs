@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using Valsania.Components;
-using Nirvana2DStageHelper;
 using UnityEngine;
-using Core;
 using Valsania.Manager;
 using Horizon.Model;
 
@@ -391,7 +389,7 @@ namespace Valsania.Entity
                 LineMoveInfo info = (LineMoveInfo) _moveInfo;
                 // With no aiming mode, the step rotates the owner's forward direction by the set
                 // angle around the z axis.
-                if (info.moveTowardsType == MoveTowardsType.none)
+                if (info.moveTowardsType == MoveTowardsType.forward)
                 {
                     var forward = aoeObject.owner.GetForward();
                     direction = Quaternion.Euler( new Vector3(0,0,info.angle)) * forward;

@@ -1,4 +1,3 @@
-using EventSystemNs;
 using Horizon.Model;
 using UnityEngine;
 

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using Core;
 using Valsania.Manager;
-using EventSystemNs;
-using Helper;
 using Horizon.Model;
 using UnityEngine;
 
@@ -80,8 +77,8 @@ namespace Valsania.Entity
 			
 			IsLoadFinish = true;
 			name = "AttackEntity";
-			// A strike hit ends in the same frame as its single search.
-			if (_eventModel.hitType == HitType.strike)
+			// A once hit ends in the same frame as its single search.
+			if (_eventModel.hitType == HitType.once)
 			{
 				Clear();
 			}

@@ -1,5 +1,3 @@
-using Core;
-using Nirvana2DStageHelper;
 using UnityEngine;
 
 namespace Valsania.Entity

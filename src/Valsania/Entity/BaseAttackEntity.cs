@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Valsania.Components;
 using Horizon.Model;
-using Valsania.Model;
-using Horizon.Clan;
 using Valsania.Manager;
 namespace Valsania.Entity
 {

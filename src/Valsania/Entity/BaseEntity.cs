@@ -1,4 +1,3 @@
-using Valsania.Core;
 using Horizon.Model;
 using System;
 using System.Collections;

@@ -1,10 +1,6 @@
 using UnityEngine;
 using Horizon.Model;
-using Horizon.Loader;
-using Horizon.GameEntry;
-using Horizon.Clan;
 using Horizon.Mgr;
-using Valsania.Mgr;
 using Valsania.Manager;
 
 namespace Valsania.Entity

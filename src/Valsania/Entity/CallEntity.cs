@@ -1,4 +1,3 @@
-using Valsania.Core;
 using Horizon.Model;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,10 +1,5 @@
 using UnityEngine;
-using Horizon.Dialogs;
-using Horizon.DataStruct;
-using Horizon.Loader;
 using Horizon.Model;
-using Valsania.Adapter;
-using Horizon.Clan;
 
 namespace Valsania.Entity
 {

@@ -1,13 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Valsania.AI;
-using Valsania.Base;
 using Valsania.Buff;
-using Valsania.Command;
 using Valsania.Components;
 using Valsania.Manager;
-using Valsania.Map;
 using DG.Tweening;
 using Horizon.Model;
 using UnityEngine;
@@ -570,7 +566,7 @@ namespace Valsania.Entity
             }
         }
         //客户端添加buff
-        public void AddBuff(int buffID, CharacterEntity attacker, bool isInHalo)
+        public void AddBuff(int buffID, CharacterEntity attacker = null, bool isInHalo = false)
         {
             if (state == StateType.DeadState)
             {
@@ -800,7 +796,7 @@ namespace Valsania.Entity
             skillController.StopCurrentSkill();
         }
 
-        public virtual void PlaySkill(int skillID, bool needMove)
+        public virtual void PlaySkill(int skillID, bool needMove = false)
         {
             if (characterInfo.islock)
             {
@@ -851,7 +847,7 @@ namespace Valsania.Entity
 
         public virtual bool CanBuffBeAdded(BaseBuffModel buffModel)
         {
-            if (buffModel.buffTargetType == BuffTargetType.Self)
+            if (buffModel.buffTargetType == BuffTargetType.All)
             {
                 return true;
             }

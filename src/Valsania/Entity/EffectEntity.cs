@@ -1,11 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Horizon.DataStruct;
-using Horizon.GameEntry;
 using Horizon.Model;
-using Horizon.Clan;
-using Horizon.MEC;
 
 namespace Valsania.Entity
 {

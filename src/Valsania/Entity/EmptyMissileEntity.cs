@@ -1,7 +1,6 @@
 using UnityEngine;
 using Valsania.Components;
 using Horizon.Model;
-using Valsania.Model;
 
 namespace Valsania.Entity
 {

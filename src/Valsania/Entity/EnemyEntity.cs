@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Horizon;
 using Horizon.Model;
-using Horizon.GameEntry;
-using Judger;
 using Valsania.Manager;
 
 namespace Valsania.Entity

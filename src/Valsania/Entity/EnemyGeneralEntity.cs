@@ -1,7 +1,6 @@
 using UnityEngine;
 using Horizon;
 using Horizon.Model;
-using Judger;
 
 namespace Valsania.Entity
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Horizon.Model;
-using Horizon.Loader;
-using Horizon.Clan;
 
 namespace Valsania.Entity
 {

@@ -2,10 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Valsania.Components;
 using Horizon.Model;
-using Valsania.Model;
 using System.Collections;
-using Horizon.Clan;
-using Horizon.DataStruct;
 
 namespace Valsania.Entity
 {

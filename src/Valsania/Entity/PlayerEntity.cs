@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Horizon;
 using Horizon.Model;
-using Judger;
 using Valsania.Manager;
 
 namespace Valsania.Entity

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Valsania;
-using Valsania.GameObjects;
 using UnityEngine;
-using Util;
 
 namespace Valsania.Manager
 {

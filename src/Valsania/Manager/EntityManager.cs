@@ -608,7 +608,7 @@ namespace Valsania.Manager
 		/// Pauses everyone else's animation and enlarges the given entity.
 		/// StartOthersAnimationWithoutEntity reverses this.
 		/// </summary>
-		public void StopOthersAnimationWithoutEntity(BaseEntity entity) {
+		public void StopOthersAnimationWithoutEntity(BaseEntity entity = null) {
 			for (int i = 0; i < _entitys.Count; i++) {
 				if (_entitys[i] == null) {
 					continue;
@@ -625,7 +625,7 @@ namespace Valsania.Manager
 			}
 		}
 
-		public void StartOthersAnimationWithoutEntity(BaseEntity entity) {
+		public void StartOthersAnimationWithoutEntity(BaseEntity entity = null) {
 			for (int i = 0; i < _entitys.Count; i++) {
 				if (_entitys[i] == null) {
 					continue;

@@ -1,7 +1,4 @@
-using Valsania.GameObjects;
-using Valsania.Scene;
 using UnityEngine;
-using Util;
 
 namespace Valsania.Manager
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Valsania.Scene;
 using UnityEngine;
 
 namespace Valsania.Manager

@@ -4,7 +4,7 @@ using System.Linq;
 using System;
 using Valsania.Talent;
 using Horizon.Model;
-using Valsania.GuildEffect;
+using CharacterType = Valsania.Manager.AwakeCharacterType;
 
 namespace Valsania.Manager
 {
@@ -67,7 +67,7 @@ namespace Valsania.Manager
 			return talentMap [tType];
 		}
 
-		public bool Deal (TalentType tType,object[] data)
+		public bool Deal (TalentType tType,params object[] data)
 		{
 			if(talentMap.ContainsKey(tType))
 			{

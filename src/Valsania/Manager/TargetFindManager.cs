@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Horizon.Model;
 using Valsania.Entity;
 using System;
-using Valsania.TargetFindWay;
 
 namespace Valsania.Manager
 {

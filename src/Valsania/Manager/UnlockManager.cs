@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Valsania;
 using UnityEngine;
-using Util;
 
 namespace Valsania.Manager
 {

@@ -1,5 +1,4 @@
 using Valsania.Entity;
-using Valsania.EntityAttribute;
 using Valsania.Manager;
 
 namespace Valsania.Talent

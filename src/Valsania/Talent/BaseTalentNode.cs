@@ -1,5 +1,4 @@
 using Valsania.Entity;
-using Valsania.EntityAttribute;
 using System.Collections.Generic;
 using UnityEngine;
 using Valsania.Manager;

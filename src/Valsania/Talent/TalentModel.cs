@@ -1,5 +1,4 @@
 using Valsania.Entity;
-using Valsania.EntityAttribute;
 using Valsania.Manager;
 using UnityEngine;
 

@@ -31,8 +31,8 @@ namespace BehaviorDesigner.Runtime.Tasks.Actions
         public override void OnStart()
         {
             base.OnStart();
-            // Skipped in DieState, so the idle animation does not replace what plays there.
-            if (_fighatbleEntity.state!=StateType.DieState) {
+            // Skipped in DeadState, so the idle animation does not replace what plays there.
+            if (_fighatbleEntity.state!=StateType.DeadState) {
                 _fighatbleEntity.PlayIdleAnimation(true);
             }
             

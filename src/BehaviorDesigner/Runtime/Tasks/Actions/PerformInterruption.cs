@@ -1,5 +1,4 @@
 using BehaviorDesigner.Runtime.Tasks;
-using BehaviorDesigner.Runtime.Tasks.Decorators;
 using UnityEngine;
 
 namespace BehaviorDesigner.Runtime.Tasks.Actions

@@ -1,7 +1,6 @@
 using System;
 using BehaviorDesigner.Runtime.Tasks;
 using BehaviorDesigner.Runtime;
-using BehaviorDesigner.Runtime.Sample;
 using Valsania.Entity;
 using Valsania.Components;
 

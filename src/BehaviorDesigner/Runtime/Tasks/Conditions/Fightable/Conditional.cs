@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using BehaviorDesigner.Runtime.Tasks;
 using BehaviorDesigner.Runtime;
 using Valsania.Entity;
-using BehaviorDesigner.Runtime.Sample;
 
 namespace BehaviorDesigner.Runtime.Tasks.Conditions.Fightable
 {
@@ -516,8 +515,8 @@ namespace BehaviorDesigner.Runtime.Tasks.Conditions.Fightable
 
         public override TaskStatus OnUpdate()
         {
-            // Succeeds only for the common character type.
-            if (_fighatbleEntity.characterInfo.characterType == Horizon.Model.CharacterType.common)
+            // Succeeds only for the normal character type.
+            if (_fighatbleEntity.characterInfo.characterType == Horizon.Model.CharacterType.normal)
             {
                 return TaskStatus.Success;
             }

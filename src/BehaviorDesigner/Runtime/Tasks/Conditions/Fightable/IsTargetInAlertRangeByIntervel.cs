@@ -1,7 +1,6 @@
 using UnityEngine;
 using Valsania.Entity;
 using Valsania.Manager;
-using Valsania.Controller;
 
 
 namespace BehaviorDesigner.Runtime.Tasks.Conditions.Fightable

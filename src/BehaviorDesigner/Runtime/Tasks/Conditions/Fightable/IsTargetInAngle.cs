@@ -1,7 +1,6 @@
 namespace BehaviorDesigner.Runtime.Tasks.Conditions.Fightable
 {
     using BehaviorDesigner.Runtime.Tasks;
-    using Data.Setup;
     using Valsania.Entity;
     using UnityEngine;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Names of UI messages. Each value is the key that senders and listeners compare as a string, so
 /// the values must stay unique. Changing a value breaks any code that passes the literal itself.
 /// </summary>
-public class GlobalUIVariables
+public class NotificationNameConst
 {
     /// <summary>
     /// A key for a message that carries no specific action.
@@ -321,7 +321,7 @@ public class GlobalUIVariables
     public const string OpenSwitchCareerNewTeachView = "OpenSwitchCareerNewTeachView";
     public const string CloseSwitchCareerNewTeachView = "CloseSwitchCareerNewTeachView";
     public const string OpenSwitchCareerSniperNewTeachView = "OpenSwitchCareerSniperNewTeachView";
-    public const string CloseSwitchCareerSniperNewTeachView = "ClostSwitchCareerSniperNewTeachView";
+    public const string ClostSwitchCareerSniperNewTeachView = "ClostSwitchCareerSniperNewTeachView";
     public const string OpenSwitchCareerLierenNewTeachView = "OpenSwitchCareerLierenNewTeachView";
     /// <summary>
     /// Each career tutorial has its own open and close pair. Senders must use the value shown,

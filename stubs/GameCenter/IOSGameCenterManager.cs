@@ -1,0 +1,30 @@
+// Stand-in of the iOS Game Center leaderboard service: keeps the last score reported per board and logs what was asked. Signs nobody in.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class IOSGameCenterManager
+{
+	static IOSGameCenterManager instance;
+
+	// Last score reported per leaderboard id.
+	public Dictionary<string, int> scores = new Dictionary<string, int>();
+	public int leaderboardShown;
+
+	public static IOSGameCenterManager GetInstance()
+	{
+		if (instance == null) instance = new IOSGameCenterManager();
+		return instance;
+	}
+
+	public void ReportScore(string leaderboardId, int score)
+	{
+		scores[leaderboardId] = score;
+		Debug.Log("GameCenter: ReportScore " + leaderboardId + " = " + score);
+	}
+
+	public void ShowLeaderboard()
+	{
+		leaderboardShown++;
+		Debug.Log("GameCenter: ShowLeaderboard");
+	}
+}

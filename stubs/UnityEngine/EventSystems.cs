@@ -1,0 +1,123 @@
+// Stand-in of the Unity engine (UnityEngine.EventSystems): event data, handler interfaces, ExecuteEvents delivery and the selection.
+using System.Collections.Generic;
+
+namespace UnityEngine.EventSystems
+{
+	public interface IEventSystemHandler { }
+	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+	public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
+	public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
+	public interface IMoveHandler : IEventSystemHandler { void OnMove(AxisEventData eventData); }
+
+	public enum MoveDirection { Left, Up, Right, Down, None }
+
+	public class BaseEventData
+	{
+		protected readonly EventSystem m_EventSystem;
+		public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
+		public bool used { get; private set; }
+		public void Use() { used = true; }
+		public GameObject selectedObject
+		{
+			get => m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null;
+			set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value, this); }
+		}
+	}
+
+	public class PointerEventData : BaseEventData
+	{
+		public enum InputButton { Left = 0, Right = 1, Middle = 2 }
+		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+		public Vector2 position;
+		public InputButton button = InputButton.Left;
+		public int clickCount;
+	}
+
+	public class AxisEventData : BaseEventData
+	{
+		public AxisEventData(EventSystem eventSystem) : base(eventSystem) { }
+		public Vector2 moveVector;
+		public MoveDirection moveDir = MoveDirection.None;
+	}
+
+	public abstract class UIBehaviour : MonoBehaviour
+	{
+		public virtual bool IsActive() => enabled && gameObject.activeInHierarchy;
+	}
+
+	public class EventSystem : UIBehaviour
+	{
+		public static EventSystem current { get; set; }
+		GameObject m_Selected;
+		bool m_Selecting;
+		public GameObject currentSelectedGameObject => m_Selected;
+
+		void OnEnable() { if (current == null) current = this; }
+		void OnDisable() { if (current == this) current = null; }
+
+		public void SetSelectedGameObject(GameObject selected) { SetSelectedGameObject(selected, new BaseEventData(this)); }
+		public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
+		{
+			if (m_Selecting || selected == m_Selected) return;
+			m_Selecting = true;
+			ExecuteEvents.Execute(m_Selected, pointer, ExecuteEvents.deselectHandler);
+			m_Selected = selected;
+			ExecuteEvents.Execute(m_Selected, pointer, ExecuteEvents.selectHandler);
+			m_Selecting = false;
+		}
+	}
+
+	public static class ExecuteEvents
+	{
+		public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
+
+		public static T ValidatedEventData<T>(BaseEventData data) where T : class => data as T;
+
+		public static EventFunction<IPointerEnterHandler> pointerEnterHandler { get; } = (h, d) => h.OnPointerEnter(ValidatedEventData<PointerEventData>(d));
+		public static EventFunction<IPointerExitHandler> pointerExitHandler { get; } = (h, d) => h.OnPointerExit(ValidatedEventData<PointerEventData>(d));
+		public static EventFunction<IPointerDownHandler> pointerDownHandler { get; } = (h, d) => h.OnPointerDown(ValidatedEventData<PointerEventData>(d));
+		public static EventFunction<IPointerUpHandler> pointerUpHandler { get; } = (h, d) => h.OnPointerUp(ValidatedEventData<PointerEventData>(d));
+		public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } = (h, d) => h.OnPointerClick(ValidatedEventData<PointerEventData>(d));
+		public static EventFunction<ISelectHandler> selectHandler { get; } = (h, d) => h.OnSelect(d);
+		public static EventFunction<IDeselectHandler> deselectHandler { get; } = (h, d) => h.OnDeselect(d);
+		public static EventFunction<IMoveHandler> moveHandler { get; } = (h, d) => h.OnMove(ValidatedEventData<AxisEventData>(d));
+
+		// Calls the handler on every active and enabled component of target that implements T; true if there was one.
+		public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
+		{
+			var handlers = GetHandlers<T>(target);
+			foreach (var h in handlers) functor(h, eventData);
+			return handlers.Count > 0;
+		}
+
+		// Sends to the first object from root upwards that has a handler; returns it (or null).
+		public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
+		{
+			var go = GetEventHandler<T>(root);
+			if (go != null) Execute(go, eventData, callbackFunction);
+			return go;
+		}
+
+		public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler => GetHandlers<T>(go).Count > 0;
+
+		public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
+		{
+			for (Transform t = root != null ? root.transform : null; t != null; t = t.parent)
+				if (CanHandleEvent<T>(t.gameObject)) return t.gameObject;
+			return null;
+		}
+
+		static List<T> GetHandlers<T>(GameObject go)
+		{
+			var list = new List<T>();
+			if (go == null || !go.activeInHierarchy) return list;
+			foreach (var c in go.GetComponents<Component>())
+				if (c is T h && (!(c is Behaviour b) || b.enabled)) list.Add(h);
+			return list;
+		}
+	}
+}
