@@ -31,7 +31,7 @@ public enum CharacterDataType
     Movement_Speed_Percentage = 18,
 
     /// <summary>
-    /// Size of the attribute array.
+    /// Size of the attribute array: it also holds AttributeType.nongdu (20), which lies past COUNT.
     /// </summary>
-    Length = 19,
+    Length = 21,
 }

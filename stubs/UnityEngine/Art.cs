@@ -11,6 +11,7 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
+		internal Texture2D() { }
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { format = textureFormat; }
 		public TextureFormat format { get; private set; }
@@ -21,6 +22,7 @@ namespace UnityEngine
 	public class RenderTexture : Texture
 	{
 		public static RenderTexture active { get; set; }
+		internal RenderTexture() { }
 		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
 		public int depth { get; set; }
 	}
