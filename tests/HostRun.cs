@@ -11,6 +11,11 @@ public class HostRun
 {
     public readonly string PrefsDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
+    public string Play(params string[][] parts)
+    {
+        return Play(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.SelectMany(parts, p => p)));
+    }
+
     public string Play(params string[] lines)
     {
         Directory.CreateDirectory(PrefsDir);
@@ -19,7 +24,7 @@ public class HostRun
             RedirectStandardInput = true,
             RedirectStandardOutput = true,
             RedirectStandardError = true,
-            WorkingDirectory = AppContext.BaseDirectory,
+            WorkingDirectory = TestSetup.RepoRoot,
         };
         psi.Environment["PLAYERPREFS_DIR"] = PrefsDir;
         using (Process process = Process.Start(psi))
@@ -36,8 +41,24 @@ public class HostRun
         }
     }
 
-    public JsonElement Prefs
+    /// <summary>An int the game saved in PlayerPrefs (-1 when absent).</summary>
+    public int Int(string key)
     {
-        get { return JsonDocument.Parse(File.ReadAllText(Path.Combine(PrefsDir, "playerprefs.json"))).RootElement; }
+        JsonElement ints = JsonDocument.Parse(File.ReadAllText(Path.Combine(PrefsDir, "playerprefs.json"))).RootElement.GetProperty("ints");
+        JsonElement value;
+        return ints.TryGetProperty(key, out value) ? value.GetInt32() : -1;
+    }
+
+    /// <summary>Starts from a save holding these ints (e.g. passed tutorials, coins).</summary>
+    public HostRun Seed(params (string key, int value)[] ints)
+    {
+        Directory.CreateDirectory(PrefsDir);
+        var map = new System.Collections.Generic.Dictionary<string, int>();
+        foreach (var pair in ints)
+        {
+            map[pair.key] = pair.value;
+        }
+        File.WriteAllText(Path.Combine(PrefsDir, "playerprefs.json"), JsonSerializer.Serialize(new { ints = map }));
+        return this;
     }
 }
