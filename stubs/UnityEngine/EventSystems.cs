@@ -1,4 +1,5 @@
 // Stand-in of the Unity engine (UnityEngine.EventSystems): event data, handler interfaces, ExecuteEvents delivery and the selection.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -90,7 +91,12 @@ namespace UnityEngine.EventSystems
 		public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
 		{
 			var handlers = GetHandlers<T>(target);
-			foreach (var h in handlers) functor(h, eventData);
+			foreach (var h in handlers)
+			{
+				// As in Unity, a handler's exception is logged and the others still run.
+				try { functor(h, eventData); }
+				catch (Exception e) { Debug.LogError(e.ToString()); }
+			}
 			return handlers.Count > 0;
 		}
 

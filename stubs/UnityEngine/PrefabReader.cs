@@ -98,7 +98,8 @@ namespace UnityEngine
 				if (t == typeof(GameObject)) return found.gameObject;
 				return found.GetComponent(t);
 			}
-			if (typeof(Object).IsAssignableFrom(t)) return Resources.Load(v.GetString(), t);
+			// An asset by its resource path, or written in place as a JSON object (an animator controller's clips).
+			if (typeof(Object).IsAssignableFrom(t) && v.ValueKind == JsonValueKind.String) return Resources.Load(v.GetString(), t);
 			if (t == typeof(string)) return v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText();
 			if (t == typeof(bool)) return v.ValueKind == JsonValueKind.String ? bool.Parse(v.GetString()) : v.GetBoolean();
 			if (t.IsEnum) return v.ValueKind == JsonValueKind.String ? Enum.Parse(t, v.GetString()) : Enum.ToObject(t, v.GetInt64());
@@ -148,12 +149,26 @@ namespace UnityEngine
 			return a;
 		}
 
+		// The program's assemblies are loaded on first use; a prefab may name a type before anything used its assembly.
+		static void LoadReferences(Assembly asm)
+		{
+			if (asm == null || !s_Loaded.Add(asm.FullName)) return;
+			foreach (AssemblyName name in asm.GetReferencedAssemblies())
+			{
+				try { LoadReferences(Assembly.Load(name)); }
+				catch (Exception) { }
+			}
+		}
+
+		static readonly HashSet<string> s_Loaded = new HashSet<string>();
+
 		// By full or simple name across all loaded assemblies, assignable to baseType.
 		internal static Type ResolveType(string name, Type baseType)
 		{
 			string key = baseType.FullName + "|" + name;
 			if (s_Types.TryGetValue(key, out Type found)) return found;
 			Type simple = null;
+			LoadReferences(Assembly.GetEntryAssembly());
 			foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
 			{
 				Type[] types;
