@@ -131,12 +131,23 @@ public static class Program
 
     static void Click(string path)
     {
+        // PATH#N: the N-th of several objects at the same path (cloned list items).
+        int nth = 0;
+        int mark = path.LastIndexOf('#');
+        if (mark > 0 && int.TryParse(path.Substring(mark + 1), out nth))
+        {
+            path = path.Substring(0, mark);
+        }
         GameObject go = null;
         foreach (Transform t in GameObject.Find("UIMainRoot").GetComponentsInChildren<Transform>())
         {
             if (PathOf(t) == path || (go == null && t.name == path))
             {
                 go = t.gameObject;
+                if (--nth == 0)
+                {
+                    break;
+                }
             }
         }
         if (go == null)

@@ -19,7 +19,7 @@ public class CharacterTests
     [Fact]
     public void SelectShowsStatsAndUpgradeSpendsCoinsAndMedalsUntilCoinsRunShort()
     {
-        HostRun run = Saved(("Level_Number0", 12), ("jinbi", 150), ("Xunzhang_100", 6));
+        HostRun run = Saved(("Level_Number0", 12), ("jinbi", 150), ("Xunzhang_100", 6), ("zuanshi", 60));
         string output = run.Play(ToMainScreen, new[]
         {
             "click GameView/characterBtn", "wait 1", "show",
@@ -27,6 +27,8 @@ public class CharacterTests
             FirstItem, "click CharView/skills/skill1Btn", "show",
             "click CharView/discription/containerBtn", "click CharView/upgradeBtn", "wait 1.2", "show",
             "click CharView/upgradeBtn", "wait 0.3", "show",
+            // the premium character 102 (third item) is bought with 50 gems
+            "click CharView/tip/okTipBtn", "click CharView/charList/cItemBtn(Clone)#3", "click CharView/upgradeBtn", "wait 0.3",
         });
 
         string[] shows = output.Split("> show").Skip(1).ToArray();
@@ -56,6 +58,8 @@ public class CharacterTests
         Assert.Equal(2, run.Int("100level"));
         Assert.Equal(50, run.Int("jinbi"));
         Assert.Equal(4, run.Int("Xunzhang_100"));
+        Assert.Equal(1, run.Int("102buy"));
+        Assert.Equal(10, run.Int("zuanshi"));
     }
 
     [Fact]

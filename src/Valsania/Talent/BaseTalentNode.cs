@@ -158,7 +158,7 @@ namespace Valsania.Talent
                     {
 
                         // Stones and diamonds are spent before the level changes.
-                        CoinManager.GetInstance().SetTalentStone(talentType, talentLevel, hasStone - needStone);
+                        CoinManager.GetInstance().SetTalentStone(talentType, talentLevel, -needStone);
                         int needZuanshi = upgradeMonengList[talentLevel];
                         CoinManager.GetInstance().UseCoin(CoinType.zuanshi, needZuanshi);
                         // Removal looks up the list by the old level, so it must run before the
