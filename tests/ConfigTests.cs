@@ -32,19 +32,25 @@ public class ConfigTests
     }
 
     [Fact]
-    public void MissingFileReturnsFalseAndKeepsTheMap()
+    public void MissingFileReturnsFalseAndKeepsTheMapAndARowWithoutKeyIsSkipped()
     {
         Assert.True(new CharacterInfoConfigLoader().loadConfigData());
         string shipped = Application.dataPath;
-        Application.dataPath = Path.GetTempPath();
+        string assets = Path.Combine(Path.GetTempPath(), "game-test-config-" + System.Guid.NewGuid().ToString("N"));
+        Application.dataPath = assets;
         try
         {
             Assert.False(new CharacterInfoConfigLoader().loadConfigData());
+            Assert.Equal(11, CharacterInfoConfig.characterInfoMap.Count);
+
+            Directory.CreateDirectory(Path.Combine(assets, "Resources", "config"));
+            File.WriteAllText(Path.Combine(assets, "Resources", "config", "strategy_tips.txt"), "tips\ncontentid\n9001\n\t\n9002");
+            Assert.True(new StrategyTipsConfigLoader().loadConfigData());
+            Assert.Equal(new[] { 9001, 9002 }, StrategyTipsConfig.dataList.ConvertAll(c => c.contentid));
         }
         finally
         {
             Application.dataPath = shipped;
         }
-        Assert.Equal(11, CharacterInfoConfig.characterInfoMap.Count);
     }
 }
