@@ -1,26 +1,17 @@
-using System.Linq;
 using Xunit;
 
 /// <summary>Characters: each one's stats and skills, an upgrade paid with coins and medals, and its refusals.</summary>
 public class CharacterTests
 {
-    static readonly string[] ToMainScreen = { "wait 3", "click EnterView/okBtn", "wait 6" };
-
     // The item buttons are clones of one template: the name finds the first (Swordsman, 100), the path the last (Dragon Mage, 501).
     const string FirstItem = "click cItemBtn(Clone)";
     const string LastItem = "click CharView/charList/cItemBtn(Clone)";
 
-    static HostRun Saved(params (string, int)[] ints)
-    {
-        return new HostRun().Seed(Enumerable.Range(0, 12).Select(i => ("newTeach_" + i, 1))
-            .Concat(new[] { ("story_Enter", 1) }).Concat(ints).ToArray());
-    }
-
     [Fact]
     public void SelectShowsStatsAndUpgradeSpendsCoinsAndMedalsUntilCoinsRunShort()
     {
-        HostRun run = Saved(("Level_Number0", 12), ("jinbi", 150), ("Xunzhang_100", 6), ("zuanshi", 60));
-        string output = run.Play(ToMainScreen, new[]
+        HostRun run = HostRun.PastIntro(("Level_Number0", 12), ("jinbi", 150), ("Xunzhang_100", 6), ("zuanshi", 60));
+        string output = run.Play(HostRun.ToMainScreen, new[]
         {
             "click GameView/characterBtn", "wait 1", "show",
             LastItem, "show",
@@ -31,7 +22,7 @@ public class CharacterTests
             "click CharView/tip/okTipBtn", "click CharView/charList/cItemBtn(Clone)#3", "click CharView/upgradeBtn", "wait 0.3",
         });
 
-        string[] shows = output.Split("> show").Skip(1).ToArray();
+        string[] shows = HostRun.Shows(output);
         Assert.Contains("views: CharView", shows[0]);
         Assert.Contains("CharView/nameText: Swordsman", shows[0]);
         Assert.Contains("CharView/levelText: 1", shows[0]);
@@ -66,15 +57,15 @@ public class CharacterTests
     public void UpgradeResultsDoneTooFewCoinsMaxLevelAndTooFewMedals()
     {
         // 0 done, then 1 too few coins (Swordsman); 3 too few medals (Dragon Mage)
-        HostRun run = Saved(("Level_Number0", 60), ("jinbi", 150), ("Xunzhang_100", 6));
-        string output = run.Play(ToMainScreen, new[]
+        HostRun run = HostRun.PastIntro(("Level_Number0", 60), ("jinbi", 150), ("Xunzhang_100", 6));
+        string output = run.Play(HostRun.ToMainScreen, new[]
         {
             "click GameView/characterBtn", "wait 1",
             "click CharView/upgradeBtn", "wait 1.2", "show",
             "click CharView/upgradeBtn", "wait 0.3", "show",
             "click CharView/tip/okTipBtn", LastItem, "click CharView/upgradeBtn", "wait 0.3", "show",
         });
-        string[] shows = output.Split("> show").Skip(1).ToArray();
+        string[] shows = HostRun.Shows(output);
         Assert.Contains("CharView/levelText: 2", shows[0]);
         Assert.DoesNotContain("tipName", shows[0]);
         Assert.Contains("CharView/tip/tipName: Not enough coins", shows[1]);
@@ -86,8 +77,8 @@ public class CharacterTests
         Assert.Equal(4, run.Int("Xunzhang_100"));
 
         // 2 max level: the hint, nothing spent
-        HostRun max = Saved(("Level_Number0", 12), ("jinbi", 1000), ("Xunzhang_100", 20), ("100level", 5));
-        string atMax = max.Play(ToMainScreen, new[] { "click GameView/characterBtn", "wait 1", "click CharView/upgradeBtn", "wait 0.3", "show" });
+        HostRun max = HostRun.PastIntro(("Level_Number0", 12), ("jinbi", 1000), ("Xunzhang_100", 20), ("100level", 5));
+        string atMax = max.Play(HostRun.ToMainScreen, new[] { "click GameView/characterBtn", "wait 1", "click CharView/upgradeBtn", "wait 0.3", "show" });
         Assert.Contains("LableHint/Text: Max level", atMax);
         Assert.Equal(5, max.Int("100level"));
         Assert.Equal(1000, max.Int("jinbi"));

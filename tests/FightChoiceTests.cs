@@ -1,5 +1,3 @@
-using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
@@ -11,11 +9,7 @@ public class FightChoiceTests
 {
     static HostRun Save(int levelNumber)
     {
-        var ints = Enumerable.Range(0, 12).Select(i => ("newTeach_" + i, 1)).ToList();
-        ints.Add(("story_Enter", 1));
-        ints.Add(("Level_Number0", levelNumber));
-        ints.Add(("100level", 5));
-        return new HostRun().Seed(ints.ToArray());
+        return HostRun.PastIntro(("Level_Number0", levelNumber), ("100level", 5));
     }
 
     static string[] Start(int level)
@@ -24,15 +18,9 @@ public class FightChoiceTests
             "click GameView/LevelContainer/levelItem" + level, "wait 2", "click CharShowView/okBtn", "wait 1" };
     }
 
-    // What each `show` printed, in order.
-    static string[] Shows(string output)
-    {
-        return output.Split("> show").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
-    }
-
     static int Jingshi(string show)
     {
-        return int.Parse(Regex.Match(show, @"jingshi/valueText: (\d+)").Groups[1].Value);
+        return HostRun.Number(show, "jingshi/valueText");
     }
 
     [Fact]
@@ -49,7 +37,7 @@ public class FightChoiceTests
             "wait 60", slot, "wait 0.5", "show",
             item1, "show",
             "wait 1.5", slot, "wait 0.5", "show" });
-        string[] s = Shows(a);
+        string[] s = HostRun.Shows(a);
 
         // The hero dragged on its slot offers the three heroes; a terrain tap sends it there.
         Assert.Contains("SwitchZhujueView/container/item3/cantUseJingshiText", s[0]);
@@ -79,7 +67,7 @@ public class FightChoiceTests
             "wait 50", "tap -6.5 1", "wait 0.5", "show",
             "click ShuijingSkillView/container/track2/talentBtn", "show",
             "wait 0.5", "tap -6.5 1", "wait 0.5", "show" });
-        s = Shows(b);
+        s = HostRun.Shows(b);
 
         // The crystal's two tracks start at 120; with no jingshi: the hint and nothing bought.
         Assert.Contains("track1/cost: 120", s[0]);

@@ -3,8 +3,6 @@ using Xunit;
 /// <summary>Settings (music, sound, language) and the leaderboard / score reports, played through the host.</summary>
 public class SettingsTests
 {
-    static readonly string[] Enter = { "wait 3", "click EnterView/okBtn", "wait 6" };
-
     static HostRun Saved()
     {
         return new HostRun().Seed(("story_Enter", 1), ("newTeach_0", 1));
@@ -14,7 +12,7 @@ public class SettingsTests
     public void MuteAndLanguageStayAfterARestart()
     {
         HostRun run = Saved();
-        string[] first = run.Play(Enter, new[] {
+        string[] first = run.Play(HostRun.ToMainScreen, new[] {
             "click settingBtn", "wait 1", "show",
             "click SettingView/musicBtn", "click SettingView/soundBtn", "show",
             "click SettingView/languageBtn", "wait 1", "show",
@@ -35,7 +33,7 @@ public class SettingsTests
         Assert.Equal(1, run.Int("sound_mute"));
         Assert.Equal((int)LanguageType.chinese, run.Int("language"));
 
-        string[] second = run.Play(Enter, new[] { "show", "click settingBtn", "wait 1", "show" }).Split("> show");
+        string[] second = run.Play(HostRun.ToMainScreen, new[] { "show", "click settingBtn", "wait 1", "show" }).Split("> show");
         Assert.Contains("chapter1NameText: 风之谷", second[1]);
         Assert.Contains("musicBtn/musicMuteMark/mutedText: muted", second[2]);
         Assert.Contains("soundBtn/soundMuteMark/mutedText: muted", second[2]);
@@ -46,7 +44,7 @@ public class SettingsTests
     public void LeaderboardAndGemScoreGoToGameCenter()
     {
         HostRun run = Saved();
-        string output = run.Play(Enter, new[] { "click listBtn", "click gemBtn", "wait 1", "click gems60", "wait 2" });
+        string output = run.Play(HostRun.ToMainScreen, new[] { "click listBtn", "click gemBtn", "wait 1", "click gems60", "wait 2" });
 
         Assert.Contains("GameCenter: ShowLeaderboard", output);
         Assert.Contains("GameCenter: ReportScore zuanshi_count = 60", output);

@@ -4,15 +4,12 @@ using Xunit;
 /// <summary>The shop: chests, coins for gems and gems for stars, paid from the player's gems and stars.</summary>
 public class ShopTests
 {
-    static readonly string[] ToMainScreen = { "wait 3", "click EnterView/okBtn", "wait 6" };
-
     [Fact]
     public void ChestsCoinsAndStarsAreBoughtAndTooFewGemsOnlyHint()
     {
         // past the story and tutorials, five levels passed, 150 gems and 30 stars
-        HostRun run = new HostRun().Seed(Enumerable.Range(0, 12).Select(i => ("newTeach_" + i, 1))
-            .Concat(new[] { ("story_Enter", 1), ("Level_Number0", 5), ("zuanshi", 150), ("totalstar", 30) }).ToArray());
-        string output = run.Play(ToMainScreen, new[]
+        HostRun run = HostRun.PastIntro(("Level_Number0", 5), ("zuanshi", 150), ("totalstar", 30));
+        string output = run.Play(HostRun.ToMainScreen, new[]
         {
             "click GameView/shopBtn", "wait 1", "show",
             "click medalChest", "wait 1.5", "click ShopView/baoxiang", "wait 0.3",
@@ -22,7 +19,7 @@ public class ShopTests
             "click medalChest", "wait 0.3", "show",
         });
 
-        string[] shows = output.Split("> show").Skip(1).ToArray();
+        string[] shows = HostRun.Shows(output);
         Assert.Contains("views: ShopView", shows[0]);
         Assert.Contains("ShopView/gemText: 150", shows[0]);
         Assert.Contains("ShopView/articles/medalChest/zuanshiPayText: 50", shows[0]);

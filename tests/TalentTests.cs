@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using Valsania.Manager;
 using Valsania.Talent;
@@ -8,18 +7,13 @@ using Xunit;
 /// <summary>Talents: learned and upgraded with gems and talent stones, and acting in a fight.</summary>
 public class TalentTests
 {
-    static readonly string[] ToMainScreen = { "wait 3", "click EnterView/okBtn", "wait 6" };
-
     [Fact]
     public void UpgradeSpendsGemsAndStonesRefusesWithoutStonesAndActsInAFight()
     {
         // cooldown cut at level 3 with the 5 tier-3 stones it needs; self-cure at level 1 without tier-1 stones
-        HostRun run = new HostRun().Seed(Enumerable.Range(0, 12).Select(i => ("newTeach_" + i, 1)).Concat(new[]
-        {
-            ("story_Enter", 1), ("zuanshi", 500), ("talentLevelCDCoolDownTalent", 3), ("Talent_CDCoolDownTalent_3", 5),
-            ("talentLevelSelfCureTalent", 1),
-        }).ToArray());
-        string output = run.Play(ToMainScreen, new[]
+        HostRun run = HostRun.PastIntro(("zuanshi", 500), ("talentLevelCDCoolDownTalent", 3), ("Talent_CDCoolDownTalent_3", 5),
+            ("talentLevelSelfCureTalent", 1));
+        string output = run.Play(HostRun.ToMainScreen, new[]
         {
             "click GameView/talentBtn", "wait 1", "click TalentView/talents/CDCoolDownTalent", "show",
             "click TalentView/upgradeBtn", "wait 0.5", "show",
@@ -30,7 +24,7 @@ public class TalentTests
             "click CharShowView/okBtn", "wait 5", "click ArmsControlView/heroBtn", "wait 0.1", "show",
         });
 
-        string[] shows = output.Split("> show").Skip(1).ToArray();
+        string[] shows = HostRun.Shows(output);
         Assert.Contains("TalentView/nameText: Cooldown cut", shows[0]);
         Assert.Contains("TalentView/zuanshiText: 80/500", shows[0]);
         Assert.Contains("TalentView/tianfushi/tianfushiText: 5/5", shows[0]);

@@ -1,4 +1,3 @@
-using System.Linq;
 using Horizon.Model;
 using UnityEngine;
 using Valsania.Manager;
@@ -11,15 +10,14 @@ public class TaskTests
     public void TheListShowsTheTasksAndAFinishedOneIsCollectedOnce()
     {
         // task 1 finished, task 3 collected, task 5 (100 gems) finished, the others open
-        HostRun run = new HostRun().Seed(Enumerable.Range(0, 12).Select(i => ("newTeach_" + i, 1))
-            .Concat(new[] { ("story_Enter", 1), ("task1", 1), ("task3", 2), ("task5", 1) }).ToArray());
+        HostRun run = HostRun.PastIntro(("task1", 1), ("task3", 2), ("task5", 1));
         string output = run.Play("wait 3", "click EnterView/okBtn", "wait 6",
             "click GameView/taskBtn", "wait 1", "show",
             // the last row's button collects task 5; then the last button left is open task 4's
             "click TaskView/list/taskItem(Clone)/btn", "wait 0.5", "show",
             "click TaskView/list/taskItem(Clone)/btn", "wait 0.5", "show");
 
-        string[] shows = output.Split("> show").Skip(1).ToArray();
+        string[] shows = HostRun.Shows(output);
         Assert.Contains("views: TaskView", shows[0]);
         Assert.Contains("taskItem(Clone)/nameText: First victory", shows[0]);
         Assert.Contains("taskItem(Clone)/nameText: Talent master", shows[0]);
