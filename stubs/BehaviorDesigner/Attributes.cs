@@ -6,29 +6,25 @@ namespace BehaviorDesigner.Runtime.Tasks
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class TaskCategoryAttribute : Attribute
     {
-        public readonly string category;
-        public TaskCategoryAttribute(string category) { this.category = category; }
+        public TaskCategoryAttribute(string category) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class TaskDescriptionAttribute : Attribute
     {
-        public readonly string description;
-        public TaskDescriptionAttribute(string description) { this.description = description; }
+        public TaskDescriptionAttribute(string description) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class TaskIconAttribute : Attribute
     {
-        public readonly string iconPath;
-        public TaskIconAttribute(string iconPath) { this.iconPath = iconPath; }
+        public TaskIconAttribute(string iconPath) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class HelpURLAttribute : Attribute
     {
-        public readonly string url;
-        public HelpURLAttribute(string url) { this.url = url; }
+        public HelpURLAttribute(string url) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

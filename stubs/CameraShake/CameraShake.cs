@@ -17,8 +17,6 @@ public class CameraShake : MonoBehaviour
 	{
 	}
 
-	public bool IsShaking() { return shaking != null; }
-
 	// numberOfShakes swings, each lasting 1/speed seconds, growing weaker towards the end.
 	public void Shake()
 	{

@@ -31,13 +31,10 @@ public abstract class EZAnimation
 	protected CompletionDelegate startDel, finishDel;
 	bool begun;
 
-	public bool running { get; private set; }
-
 	protected void Begin(GameObject sub, ANIM_MODE m, Vector3 begin, Vector3 dest, Interpolator interp, float dur, float del, CompletionDelegate startDelegate, CompletionDelegate finishDelegate)
 	{
 		subject = sub; mode = m; start = begin; end = dest; interpolator = interp ?? linear;
 		duration = dur; delay = del; startDel = startDelegate; finishDel = finishDelegate;
-		running = true;
 		EZAnimator.Add(this);
 	}
 
@@ -47,7 +44,7 @@ public abstract class EZAnimation
 	// One frame; false once finished or its object is gone.
 	internal bool Step(float dt)
 	{
-		if (subject == null) { running = false; return false; }
+		if (subject == null) return false;
 		elapsed += dt;
 		if (elapsed < delay) return true;
 		if (!begun)
@@ -61,7 +58,6 @@ public abstract class EZAnimation
 		Set(new Vector3(interpolator(t, start.x, d.x, duration), interpolator(t, start.y, d.y, duration), interpolator(t, start.z, d.z, duration)));
 		if (elapsed - delay < duration) return true;
 		Set(end);
-		running = false;
 		if (finishDel != null) finishDel(this);
 		return false;
 	}

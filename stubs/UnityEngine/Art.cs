@@ -3,18 +3,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Texture : Object
-	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
-	}
+	public class Texture : Object { }
 
 	public class Texture2D : Texture
 	{
 		internal Texture2D() { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { format = textureFormat; }
-		public TextureFormat format { get; private set; }
+		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { }
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
 	}
@@ -23,8 +17,7 @@ namespace UnityEngine
 	{
 		public static RenderTexture active { get; set; }
 		internal RenderTexture() { }
-		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
-		public int depth { get; set; }
+		public RenderTexture(int width, int height, int depth) { }
 	}
 
 	// A placeholder sprite is 100 x 100 pixels.
@@ -40,15 +33,12 @@ namespace UnityEngine
 
 	public class Shader : Object { }
 
-	public class Font : Object { }
-
 	public class TextAsset : Object
 	{
 		readonly byte[] m_Bytes;
 		public TextAsset() : this("") { }
 		public TextAsset(string text) { m_Bytes = System.Text.Encoding.UTF8.GetBytes(text ?? ""); }
 		internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
-		public byte[] bytes => (byte[])m_Bytes.Clone();
 		// UTF-8, without a leading byte-order mark.
 		public string text
 		{
@@ -91,7 +81,6 @@ namespace UnityEngine
 
 		public Color GetColor(string name) => m_Colors.TryGetValue(name, out var c) ? c : Color.white;
 		public void SetColor(string name, Color value) { m_Colors[name] = value; }
-		public float GetFloat(string name) => m_Floats.TryGetValue(name, out var f) ? f : 0f;
 		public void SetFloat(string name, float value) { m_Floats[name] = value; }
 		public Texture GetTexture(string name) => m_Textures.TryGetValue(name, out var t) ? t : null;
 		public void SetTexture(string name, Texture value) { m_Textures[name] = value; }

@@ -22,11 +22,7 @@ namespace UnityEngine
 		[SerializeField] float m_OrthographicSize = 5f;
 		[SerializeField] float m_FieldOfView = 60f;
 		[SerializeField] float m_NearClipPlane = 0.3f;
-		[SerializeField] float m_FarClipPlane = 1000f;
-		[SerializeField] float m_Depth;
-		[SerializeField] int m_CullingMask = -1;
 		[SerializeField] CameraClearFlags m_ClearFlags = CameraClearFlags.Skybox;
-		[SerializeField] Color m_BackgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 		[SerializeField] RenderTexture m_TargetTexture;
 
 		public Camera() { all.Add(this); }
@@ -34,12 +30,7 @@ namespace UnityEngine
 		public bool orthographic { get => m_Orthographic; set => m_Orthographic = value; }
 		public float orthographicSize { get => m_OrthographicSize; set => m_OrthographicSize = value; }
 		public float fieldOfView { get => m_FieldOfView; set => m_FieldOfView = value; }
-		public float nearClipPlane { get => m_NearClipPlane; set => m_NearClipPlane = value; }
-		public float farClipPlane { get => m_FarClipPlane; set => m_FarClipPlane = value; }
-		public float depth { get => m_Depth; set => m_Depth = value; }
-		public int cullingMask { get => m_CullingMask; set => m_CullingMask = value; }
 		public CameraClearFlags clearFlags { get => m_ClearFlags; set => m_ClearFlags = value; }
-		public Color backgroundColor { get => m_BackgroundColor; set => m_BackgroundColor = value; }
 		public RenderTexture targetTexture { get => m_TargetTexture; set => m_TargetTexture = value; }
 		public int pixelWidth => Screen.width;
 		public int pixelHeight => Screen.height;
@@ -60,7 +51,6 @@ namespace UnityEngine
 				return first;
 			}
 		}
-		public static Camera current => main;
 
 		// nothing is drawn in the stand-in
 		public void Render() { }
@@ -105,8 +95,6 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) => button == 0 && pressed;
 		public static bool GetMouseButtonDown(int button) => button == 0 && down;
 		public static bool GetMouseButtonUp(int button) => button == 0 && up;
-		public static int touchCount => 0;
-		public static bool mousePresent => true;
 
 		// host: the mouse state for a coming frame. Each call is applied at the start of its own frame
 		// (queued), so a press and a release given before one Step come out as Down then, next frame, Up.
@@ -120,7 +108,5 @@ namespace UnityEngine
 			down = pressed && !was;
 			up = !pressed && was;
 		}
-
-		internal static void Reset() { pending.Clear(); pressed = down = up = false; mousePosition = Vector3.zero; }
 	}
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		public float time, value, inTangent, outTangent;
 		public int tangentMode;
-		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
 		public Keyframe(float time, float value, float inTangent, float outTangent)
 		{
 			this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; tangentMode = 0;
@@ -26,7 +25,6 @@ namespace UnityEngine
 		public WrapMode postWrapMode = WrapMode.ClampForever;
 
 		public AnimationCurve() { }
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
 		// a copy, as Unity; setting replaces all keys (sorted by time)
 		public Keyframe[] keys
@@ -35,7 +33,6 @@ namespace UnityEngine
 			set { m_Keys = new List<Keyframe>(value ?? new Keyframe[0]); m_Keys.Sort((a, b) => a.time.CompareTo(b.time)); }
 		}
 		public int length => m_Keys.Count;
-		public Keyframe this[int index] => m_Keys[index];
 
 		// inserts by time; a key at a time that already has one is refused (-1)
 		public int AddKey(Keyframe key)
@@ -46,9 +43,7 @@ namespace UnityEngine
 			m_Keys.Insert(i, key);
 			return i;
 		}
-		public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
 		public void RemoveKey(int index) { m_Keys.RemoveAt(index); }
-		public int MoveKey(int index, Keyframe key) { m_Keys.RemoveAt(index); return AddKey(key); }
 
 		public float Evaluate(float time)
 		{
@@ -82,14 +77,6 @@ namespace UnityEngine
 			c.AddKey(new Keyframe(timeEnd, valueEnd, t, 0f));
 			return c;
 		}
-		public static AnimationCurve Constant(float timeStart, float timeEnd, float value) => Linear(timeStart, value, timeEnd, value);
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			var c = new AnimationCurve();
-			c.AddKey(new Keyframe(timeStart, valueStart, 0f, 0f));
-			c.AddKey(new Keyframe(timeEnd, valueEnd, 0f, 0f));
-			return c;
-		}
 	}
 
 	[Serializable]
@@ -117,14 +104,6 @@ namespace UnityEngine
 		public GradientColorKey[] colorKeys = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };
 		public GradientAlphaKey[] alphaKeys = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
 		public GradientMode mode = GradientMode.Blend;
-
-		public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
-		{
-			this.colorKeys = (GradientColorKey[])colorKeys.Clone();
-			this.alphaKeys = (GradientAlphaKey[])alphaKeys.Clone();
-			Array.Sort(this.colorKeys, (a, b) => a.time.CompareTo(b.time));
-			Array.Sort(this.alphaKeys, (a, b) => a.time.CompareTo(b.time));
-		}
 
 		public Color Evaluate(float time)
 		{

@@ -14,7 +14,7 @@ namespace UnityEngine.PlayerLoop
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>(); // awoken scene behaviours, in Awake order
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<(Object obj, double time)> s_Pending = new List<(Object, double)>();
-		static double s_Time, s_Unscaled;
+		static double s_Time;
 
 		const int Awake = 0, OnEnable = 1, Start = 2, Update = 3, LateUpdate = 4, OnDisable = 5, OnDestroy = 6;
 		static readonly string[] s_LifeNames = { "Awake", "OnEnable", "Start", "Update", "LateUpdate", "OnDisable", "OnDestroy" };
@@ -25,9 +25,6 @@ namespace UnityEngine.PlayerLoop
 		{
 			Input.NextFrame();
 			Time.frameCount++;
-			Time.unscaledDeltaTime = FrameTime;
-			s_Unscaled += FrameTime;
-			Time.unscaledTime = (float)s_Unscaled;
 			Time.deltaTime = FrameTime * Time.timeScale;
 			s_Time += Time.deltaTime;
 			Time.time = (float)s_Time;
@@ -72,8 +69,8 @@ namespace UnityEngine.PlayerLoop
 			behaviours.Clear();
 			coroutines.Clear();
 			s_Pending.Clear();
-			s_Time = s_Unscaled = 0;
-			Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0f;
+			s_Time = 0;
+			Time.time = Time.deltaTime = 0f;
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
 			Resources.ClearCache();
@@ -283,7 +280,7 @@ namespace UnityEngine.PlayerLoop
 	{
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-		internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -304,8 +301,8 @@ namespace UnityEngine.PlayerLoop
 			root.name = src.name + "(Clone)";
 
 			Transform rt = root.transform;
-			if (parent == null || worldStays) { rt.localPosition = src.transform.position; rt.localRotation = src.transform.rotation; }
-			if (parent != null) rt.SetParentCore(parent, worldStays);
+			if (parent == null) { rt.localPosition = src.transform.position; rt.localRotation = src.transform.rotation; }
+			if (parent != null) rt.SetParentCore(parent, false);
 			if (position.HasValue) { rt.position = position.Value; rt.rotation = rotation.Value; }
 			if (parent == null || !parent.gameObject.isAsset)
 			{

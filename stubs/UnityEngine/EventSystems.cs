@@ -14,35 +14,21 @@ namespace UnityEngine.EventSystems
 	public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
 	public interface IMoveHandler : IEventSystemHandler { void OnMove(AxisEventData eventData); }
 
-	public enum MoveDirection { Left, Up, Right, Down, None }
-
 	public class BaseEventData
 	{
-		protected readonly EventSystem m_EventSystem;
-		public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-		public bool used { get; private set; }
-		public void Use() { used = true; }
-		public GameObject selectedObject
-		{
-			get => m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null;
-			set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value, this); }
-		}
+		public BaseEventData(EventSystem eventSystem) { }
 	}
 
 	public class PointerEventData : BaseEventData
 	{
 		public enum InputButton { Left = 0, Right = 1, Middle = 2 }
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-		public Vector2 position;
 		public InputButton button = InputButton.Left;
-		public int clickCount;
 	}
 
 	public class AxisEventData : BaseEventData
 	{
 		public AxisEventData(EventSystem eventSystem) : base(eventSystem) { }
-		public Vector2 moveVector;
-		public MoveDirection moveDir = MoveDirection.None;
 	}
 
 	public abstract class UIBehaviour : MonoBehaviour
@@ -78,14 +64,11 @@ namespace UnityEngine.EventSystems
 
 		public static T ValidatedEventData<T>(BaseEventData data) where T : class => data as T;
 
-		public static EventFunction<IPointerEnterHandler> pointerEnterHandler { get; } = (h, d) => h.OnPointerEnter(ValidatedEventData<PointerEventData>(d));
-		public static EventFunction<IPointerExitHandler> pointerExitHandler { get; } = (h, d) => h.OnPointerExit(ValidatedEventData<PointerEventData>(d));
 		public static EventFunction<IPointerDownHandler> pointerDownHandler { get; } = (h, d) => h.OnPointerDown(ValidatedEventData<PointerEventData>(d));
 		public static EventFunction<IPointerUpHandler> pointerUpHandler { get; } = (h, d) => h.OnPointerUp(ValidatedEventData<PointerEventData>(d));
 		public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } = (h, d) => h.OnPointerClick(ValidatedEventData<PointerEventData>(d));
 		public static EventFunction<ISelectHandler> selectHandler { get; } = (h, d) => h.OnSelect(d);
 		public static EventFunction<IDeselectHandler> deselectHandler { get; } = (h, d) => h.OnDeselect(d);
-		public static EventFunction<IMoveHandler> moveHandler { get; } = (h, d) => h.OnMove(ValidatedEventData<AxisEventData>(d));
 
 		// Calls the handler on every active and enabled component of target that implements T; true if there was one.
 		public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
@@ -98,23 +81,6 @@ namespace UnityEngine.EventSystems
 				catch (Exception e) { Debug.LogError(e.ToString()); }
 			}
 			return handlers.Count > 0;
-		}
-
-		// Sends to the first object from root upwards that has a handler; returns it (or null).
-		public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
-		{
-			var go = GetEventHandler<T>(root);
-			if (go != null) Execute(go, eventData, callbackFunction);
-			return go;
-		}
-
-		public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler => GetHandlers<T>(go).Count > 0;
-
-		public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
-		{
-			for (Transform t = root != null ? root.transform : null; t != null; t = t.parent)
-				if (CanHandleEvent<T>(t.gameObject)) return t.gameObject;
-			return null;
 		}
 
 		static List<T> GetHandlers<T>(GameObject go)

@@ -157,11 +157,8 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => m_GameObject.GetComponent<T>();
 		public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-		public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
 		public T GetComponentInChildren<T>() => m_GameObject.GetComponentInChildren<T>();
-		public T GetComponentInChildren<T>(bool includeInactive) => m_GameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>() => m_GameObject.GetComponentsInChildren<T>();
-		public T[] GetComponentsInChildren<T>(bool includeInactive) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
 	}
 
@@ -178,7 +175,6 @@ namespace UnityEngine
 				if (this is MonoBehaviour mb) EngineLoop.EnabledChanged(mb);
 			}
 		}
-		public bool isActiveAndEnabled => m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -192,13 +188,5 @@ namespace UnityEngine
 		{
 			if (routine != null && routine.owner == this) routine.done = true;
 		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in EngineLoop.coroutines)
-				if (c.owner == this && c.routine == routine) c.done = true;
-		}
-
-		public void StopAllCoroutines() => EngineLoop.StopAll(this);
 	}
 }

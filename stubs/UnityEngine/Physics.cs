@@ -16,23 +16,11 @@ namespace UnityEngine
 			for (int i = 0; i < game.Length; i++) names[8 + i] = game[i];
 		}
 
-		[SerializeField] int m_Mask;
-		public int value { get => m_Mask; set => m_Mask = value; }
-		public static implicit operator int(LayerMask m) => m.m_Mask;
-		public static implicit operator LayerMask(int v) => new LayerMask { m_Mask = v };
-
 		// -1 for an unknown name, as Unity
 		public static int NameToLayer(string layerName)
 		{
 			if (layerName == "IgnoreRaycast") layerName = "Ignore Raycast";
 			return Array.IndexOf(names, layerName);
-		}
-		public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? names[layer] ?? "" : "";
-		public static int GetMask(params string[] layerNames)
-		{
-			int m = 0;
-			foreach (var n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-			return m;
 		}
 	}
 
@@ -49,27 +37,14 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
-		public float distance { get; set; }
 		public Collider collider { get; internal set; }
 		public Collider2D collider2D { get; internal set; }
 		public Component component => collider != null ? (Component)collider : collider2D;
 		public Transform transform => component != null ? component.transform : null;
-		public Rigidbody rigidbody => component != null ? component.GetComponentInParent<Rigidbody>() : null;
 	}
 
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 1 << 2;
-		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = ~0;
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
-		public static bool Raycast(Ray ray, float maxDistance, int layerMask) => Raycast(ray, out _, maxDistance, layerMask);
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
-			=> Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
-
 		// nearest hit among the enabled colliders of active scene objects whose layer is in the mask
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
@@ -79,19 +54,19 @@ namespace UnityEngine
 			foreach (var c in Collider.all.Live())
 			{
 				if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
-				if (c.Intersect(ray, out float t, out Vector3 n) && t <= best)
+				if (c.Intersect(ray, out float t) && t <= best)
 				{
 					best = t; found = true;
-					hitInfo = new RaycastHit { point = ray.GetPoint(t), normal = n, distance = t, collider = c };
+					hitInfo = new RaycastHit { point = ray.GetPoint(t), collider = c };
 				}
 			}
 			foreach (var c in Collider2D.all.Live())
 			{
 				if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
-				if (c.Intersect(ray, out float t, out Vector3 n) && t <= best)
+				if (c.Intersect(ray, out float t) && t <= best)
 				{
 					best = t; found = true;
-					hitInfo = new RaycastHit { point = ray.GetPoint(t), normal = n, distance = t, collider2D = c };
+					hitInfo = new RaycastHit { point = ray.GetPoint(t), collider2D = c };
 				}
 			}
 			return found;
@@ -99,29 +74,26 @@ namespace UnityEngine
 
 		// ray against the box [center - size/2, center + size/2] in the transform's local space (slab test);
 		// t is the world distance along the ray (the local ray is the world ray mapped by worldToLocal)
-		internal static bool RayBox(Transform tr, Vector3 center, Vector3 size, Ray ray, out float t, out Vector3 normal)
+		internal static bool RayBox(Transform tr, Vector3 center, Vector3 size, Ray ray, out float t)
 		{
-			t = 0; normal = Vector3.zero;
+			t = 0;
 			Matrix4x4 w2l = tr.worldToLocalMatrix;
 			Vector3 o = w2l.MultiplyPoint3x4(ray.origin), d = w2l.MultiplyVector(ray.direction);
 			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-			int axis = -1; float sign = 0;
+			int axis = -1;
 			for (int i = 0; i < 3; i++)
 			{
 				float lo = center[i] - Math.Abs(size[i]) / 2, hi = center[i] + Math.Abs(size[i]) / 2;
 				if (Math.Abs(d[i]) < 1e-12f) { if (o[i] < lo || o[i] > hi) return false; continue; }
 				float t1 = (lo - o[i]) / d[i], t2 = (hi - o[i]) / d[i];
-				float s = -1;
-				if (t1 > t2) { var x = t1; t1 = t2; t2 = x; s = 1; }
-				if (t1 > tmin) { tmin = t1; axis = i; sign = s; }
+				if (t1 > t2) { var x = t1; t1 = t2; t2 = x; }
+				if (t1 > tmin) { tmin = t1; axis = i; }
 				if (t2 < tmax) tmax = t2;
 				if (tmin > tmax) return false;
 			}
 			// a ray that starts inside the box does not hit it (as Unity)
 			if (tmin < 0 || axis < 0) return false;
 			t = tmin;
-			var ln = Vector3.zero; ln[axis] = sign;
-			normal = tr.localToWorldMatrix.MultiplyVector(ln).normalized;
 			return true;
 		}
 	}
@@ -147,19 +119,9 @@ namespace UnityEngine
 	{
 		internal static readonly List<Collider> all = new List<Collider>();
 		[SerializeField] bool m_Enabled = true;
-		[SerializeField] bool m_IsTrigger;
 		public Collider() { all.Add(this); }
 		public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-		public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
-		public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
-		internal virtual bool Intersect(Ray ray, out float t, out Vector3 normal) { t = 0; normal = Vector3.zero; return false; }
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-		{
-			hitInfo = default;
-			if (!Intersect(ray, out float t, out Vector3 n) || t > maxDistance) return false;
-			hitInfo = new RaycastHit { point = ray.GetPoint(t), normal = n, distance = t, collider = this };
-			return true;
-		}
+		internal virtual bool Intersect(Ray ray, out float t) { t = 0; return false; }
 	}
 
 	public class BoxCollider : Collider
@@ -168,7 +130,7 @@ namespace UnityEngine
 		[SerializeField] Vector3 m_Size = Vector3.one;
 		public Vector3 center { get => m_Center; set => m_Center = value; }
 		public Vector3 size { get => m_Size; set => m_Size = value; }
-		internal override bool Intersect(Ray ray, out float t, out Vector3 normal) => Physics.RayBox(transform, m_Center, m_Size, ray, out t, out normal);
+		internal override bool Intersect(Ray ray, out float t) => Physics.RayBox(transform, m_Center, m_Size, ray, out t);
 	}
 
 	// the capsule is taken as its bounding box
@@ -177,13 +139,9 @@ namespace UnityEngine
 		[SerializeField] Vector3 m_Center = Vector3.zero;
 		[SerializeField] float m_Radius = 0.5f;
 		[SerializeField] float m_Height = 2f;
-		public Vector3 center { get => m_Center; set => m_Center = value; }
-		public float radius { get => m_Radius; set => m_Radius = value; }
-		public float height { get => m_Height; set => m_Height = value; }
 		public Vector3 velocity { get; private set; }
-		public bool isGrounded => true;
-		internal override bool Intersect(Ray ray, out float t, out Vector3 normal)
-			=> Physics.RayBox(transform, m_Center, new Vector3(m_Radius * 2, Math.Max(m_Height, m_Radius * 2), m_Radius * 2), ray, out t, out normal);
+		internal override bool Intersect(Ray ray, out float t)
+			=> Physics.RayBox(transform, m_Center, new Vector3(m_Radius * 2, Math.Max(m_Height, m_Radius * 2), m_Radius * 2), ray, out t);
 
 		// moves at speed (units per second) along the ground for this frame; the vertical part is dropped
 		// (there is no ground to fall onto in the stand-in, so the controller stays grounded)
@@ -198,25 +156,16 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		[SerializeField] Vector3 m_Velocity;
-		[SerializeField] Vector3 m_AngularVelocity;
 		[SerializeField] bool m_IsKinematic;
-		[SerializeField] bool m_UseGravity = true;
-		[SerializeField] float m_Mass = 1f;
 		public Vector3 velocity { get => m_Velocity; set => m_Velocity = value; }
-		public Vector3 angularVelocity { get => m_AngularVelocity; set => m_AngularVelocity = value; }
 		public bool isKinematic { get => m_IsKinematic; set => m_IsKinematic = value; }
-		public bool useGravity { get => m_UseGravity; set => m_UseGravity = value; }
-		public float mass { get => m_Mass; set => m_Mass = value; }
 	}
 
 	public class Collider2D : Behaviour
 	{
 		internal static readonly List<Collider2D> all = new List<Collider2D>();
 		[SerializeField] Vector2 m_Offset = Vector2.zero;
-		[SerializeField] bool m_IsTrigger;
 		public Collider2D() { all.Add(this); }
-		public Vector2 offset { get => m_Offset; set => m_Offset = value; }
-		public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
 
 		// inside the shape, in the collider's local xy plane
 		internal virtual bool ContainsLocal(Vector2 p) => false;
@@ -230,18 +179,16 @@ namespace UnityEngine
 
 		// a 2D shape is flat: the ray meets it where it crosses the collider's local z = 0 plane,
 		// so any ray not lying in that plane (e.g. a ray along z) can hit it
-		internal bool Intersect(Ray ray, out float t, out Vector3 normal)
+		internal bool Intersect(Ray ray, out float t)
 		{
-			t = 0; normal = Vector3.zero;
+			t = 0;
 			Matrix4x4 w2l = transform.worldToLocalMatrix;
 			Vector3 o = w2l.MultiplyPoint3x4(ray.origin), d = w2l.MultiplyVector(ray.direction);
 			if (Math.Abs(d.z) < 1e-12f) return false;
 			t = -o.z / d.z;
 			if (t < 0) return false;
 			Vector3 p = o + d * t;
-			if (!ContainsLocal(new Vector2(p.x, p.y) - m_Offset)) return false;
-			normal = transform.localToWorldMatrix.MultiplyVector(new Vector3(0, 0, d.z > 0 ? -1 : 1)).normalized;
-			return true;
+			return ContainsLocal(new Vector2(p.x, p.y) - m_Offset);
 		}
 	}
 
@@ -255,8 +202,6 @@ namespace UnityEngine
 	public class PolygonCollider2D : Collider2D
 	{
 		[SerializeField] Vector2[] m_Points = new Vector2[0];
-		public Vector2[] points { get => (Vector2[])m_Points.Clone(); set => m_Points = value == null ? new Vector2[0] : (Vector2[])value.Clone(); }
-		public int pathCount => 1;
 		// even-odd rule
 		internal override bool ContainsLocal(Vector2 p)
 		{

@@ -47,7 +47,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Remove(key); Data.floats[key] = value; Save(); }
 		public static void SetString(string key, string value) { Remove(key); Data.strings[key] = value; Save(); }
 		public static void DeleteKey(string key) { Remove(key); Save(); }
-		public static void DeleteAll() { s_Store = new Store(); Save(); }
 
 		public static void Save()
 		{

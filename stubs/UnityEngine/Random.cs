@@ -1,11 +1,9 @@
-// Stand-in of the Unity engine (UnityEngine): Random over System.Random, seedable with InitState.
+// Stand-in of the Unity engine (UnityEngine): Random over System.Random.
 namespace UnityEngine
 {
 	public static class Random
 	{
 		static System.Random rng = new System.Random();
-
-		public static void InitState(int seed) { rng = new System.Random(seed); }
 		// [0, 1] inclusive, as Unity
 		public static float value => (float)(rng.Next(0, 16777217) / 16777216.0);
 		// min inclusive, max inclusive
@@ -20,15 +18,5 @@ namespace UnityEngine
 				return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r);
 			}
 		}
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				float z = Range(-1f, 1f), a = value * 2f * Mathf.PI, r = Mathf.Sqrt(1f - z * z);
-				return new Vector3(Mathf.Cos(a) * r, Mathf.Sin(a) * r, z);
-			}
-		}
-		public static Vector3 insideUnitSphere => onUnitSphere * Mathf.Pow(value, 1f / 3f);
-		public static Quaternion rotation => Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f));
 	}
 }

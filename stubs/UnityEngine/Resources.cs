@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone => true;
-		public float progress => 1f;
 	}
 
 	// Loaded at once; a coroutine yielding on it goes on next frame.
@@ -59,9 +58,7 @@ namespace UnityEngine
 			return placeholder;
 		}
 
-		public static ResourceRequest LoadAsync(string path) => new ResourceRequest(Load(path));
 		public static ResourceRequest LoadAsync(string path, Type type) => new ResourceRequest(Load(path, type));
-		public static ResourceRequest LoadAsync<T>(string path) where T : Object => new ResourceRequest(Load(path, typeof(T)));
 
 		// Loaded assets stay cached until ClearCache (nothing here is unloaded).
 		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public Vector3 localScale { get; set; } = Vector3.one;
 
 		public Transform parent { get => parentT; set => SetParent(value, true); }
-		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 
@@ -35,8 +34,6 @@ namespace UnityEngine
 		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-		public Vector3 up => rotation * Vector3.up;
-		public Vector3 right => rotation * Vector3.right;
 
 		public Matrix4x4 localToWorldMatrix
 		{
@@ -48,10 +45,8 @@ namespace UnityEngine
 		}
 		public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
 
-		public void Translate(Vector3 translation) => Translate(translation, Space.Self);
 		public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : rotation * translation;
 
-		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
 		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{
@@ -99,7 +94,6 @@ namespace UnityEngine
 			localScale = ws;
 		}
 
-		public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
 		public void SetSiblingIndex(int index)
 		{
 			if (parentT == null) return;
@@ -151,7 +145,6 @@ namespace UnityEngine
 		public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
 		public Vector2 anchorMin { get => m_AnchorMin; set { Vector2 a = anchoredPosition; m_AnchorMin = value; anchoredPosition = a; } }
 		public Vector2 anchorMax { get => m_AnchorMax; set { Vector2 a = anchoredPosition; m_AnchorMax = value; anchoredPosition = a; } }
-		public Vector2 pivot { get => m_Pivot; set { Vector2 a = anchoredPosition; m_Pivot = value; anchoredPosition = a; } }
 
 		Rect ParentRect => parentT is RectTransform p ? p.rect : new Rect(0, 0, 0, 0);
 

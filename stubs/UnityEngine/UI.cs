@@ -14,12 +14,9 @@ namespace UnityEngine
 	public struct UIVertex
 	{
 		public Vector3 position;
-		public Vector3 normal;
 		public Color32 color;
 		public Vector2 uv0;
-		public Vector2 uv1;
-		public Vector4 tangent;
-		public static UIVertex simpleVert => new UIVertex { normal = new Vector3(0, 0, -1), tangent = new Vector4(1, 0, 0, -1), color = new Color32(255, 255, 255, 255) };
+		public static UIVertex simpleVert => new UIVertex { color = new Color32(255, 255, 255, 255) };
 	}
 
 	public class Canvas : Behaviour
@@ -43,8 +40,6 @@ namespace UnityEngine.UI
 	{
 		readonly List<UIVertex> m_Verts = new List<UIVertex>();
 		readonly List<int> m_Indices = new List<int>();
-		public int currentVertCount => m_Verts.Count;
-		public int currentIndexCount => m_Indices.Count;
 		public void Clear() { m_Verts.Clear(); m_Indices.Clear(); }
 		public void AddVert(UIVertex v) { m_Verts.Add(v); }
 		public void AddVert(Vector3 position, Color32 color, Vector2 uv0)
@@ -52,13 +47,6 @@ namespace UnityEngine.UI
 			var v = UIVertex.simpleVert; v.position = position; v.color = color; v.uv0 = uv0; AddVert(v);
 		}
 		public void AddTriangle(int idx0, int idx1, int idx2) { m_Indices.Add(idx0); m_Indices.Add(idx1); m_Indices.Add(idx2); }
-		public void AddUIVertexQuad(UIVertex[] verts)
-		{
-			int start = currentVertCount;
-			foreach (var v in verts) AddVert(v);
-			AddTriangle(start, start + 1, start + 2);
-			AddTriangle(start + 2, start + 3, start);
-		}
 		// Each vertex of the stream is a new vertex; every three make a triangle.
 		public void AddUIVertexTriangleStream(List<UIVertex> verts)
 		{
@@ -153,13 +141,10 @@ namespace UnityEngine.UI
 		public Texture texture { get => m_Texture; set => m_Texture = value; }
 	}
 
-	public class Selectable : UIBehaviour, IMoveHandler, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
+	public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
 	{
 		[SerializeField] bool m_Interactable = true;
 		public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-		protected bool isPointerInside { get; set; }
-		protected bool isPointerDown { get; set; }
-		protected bool hasSelection { get; set; }
 
 		public virtual bool IsInteractable() => m_Interactable;
 
@@ -167,18 +152,8 @@ namespace UnityEngine.UI
 		{
 			if (eventData != null && eventData.button != PointerEventData.InputButton.Left) return;
 			if (IsInteractable() && EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject, eventData);
-			isPointerDown = true;
 		}
-		public virtual void OnPointerUp(PointerEventData eventData)
-		{
-			if (eventData != null && eventData.button != PointerEventData.InputButton.Left) return;
-			isPointerDown = false;
-		}
-		public virtual void OnPointerEnter(PointerEventData eventData) { isPointerInside = true; }
-		public virtual void OnPointerExit(PointerEventData eventData) { isPointerInside = false; }
-		public virtual void OnSelect(BaseEventData eventData) { hasSelection = true; }
-		public virtual void OnDeselect(BaseEventData eventData) { hasSelection = false; }
-		public virtual void OnMove(AxisEventData eventData) { }
+		public virtual void OnPointerUp(PointerEventData eventData) { }
 	}
 
 	public class Button : Selectable, IPointerClickHandler
@@ -199,12 +174,8 @@ namespace UnityEngine.UI
 
 	public class Slider : Selectable
 	{
-		[SerializeField] float m_MinValue;
-		[SerializeField] float m_MaxValue = 1f;
 		[SerializeField] float m_Value;
-		public float minValue { get => m_MinValue; set { m_MinValue = value; this.value = m_Value; } }
-		public float maxValue { get => m_MaxValue; set { m_MaxValue = value; this.value = m_Value; } }
-		public virtual float value { get => m_Value; set => m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue); }
+		public virtual float value { get => m_Value; set => m_Value = Mathf.Clamp01(value); }
 	}
 
 	public class CanvasScaler : UIBehaviour
@@ -216,7 +187,6 @@ namespace UnityEngine.UI
 	// Base of mesh modifiers; the engine would call ModifyMesh on rebuild.
 	public abstract class BaseMeshEffect : UIBehaviour
 	{
-		public Graphic graphic => GetComponent<Graphic>();
 		public abstract void ModifyMesh(VertexHelper vh);
 	}
 }
