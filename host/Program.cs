@@ -60,7 +60,9 @@ public static class Program
         GameObject root = Child(mainCanvas, "Root");
         Child(mainCanvas, "LeftPos").transform.localPosition = new Vector3(-Screen.width / 2f, 0f, 0f);
         Child(mainCanvas, "RightPos").transform.localPosition = new Vector3(Screen.width / 2f, 0f, 0f);
-        Child(root, "UIFragment").AddComponent<FracturedObject>();
+        GameObject fragment = Child(root, "UIFragment");
+        fragment.AddComponent<FracturedObject>();
+        fragment.AddComponent<ExplosionSource>();
         Child(root, "Quad");
         GameObject front = Child(uiRoot, "FrontCanvas");
         Child(null, "EventSystem").AddComponent<EventSystem>();

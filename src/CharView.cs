@@ -241,6 +241,7 @@ public class CharView : BaseView
             // 200.
             buyText.text = (_currentConfig.unlockLevel * -1).ToString();
             lockImage.gameObject.SetActive(false);
+            upgradeBtn.interactable = true;
             SetBuyBtn(_currentConfig);
         }
         else

@@ -10,7 +10,7 @@ public class CharacterTests
     [Fact]
     public void SelectShowsStatsAndUpgradeSpendsCoinsAndMedalsUntilCoinsRunShort()
     {
-        HostRun run = HostRun.PastIntro(("Level_Number0", 12), ("jinbi", 150), ("Xunzhang_100", 6), ("zuanshi", 60));
+        HostRun run = HostRun.PastIntro(("Level_Number0", 12), ("jinbi", 150), ("Xunzhang_100", 6));
         string output = run.Play(HostRun.ToMainScreen, new[]
         {
             "click GameView/characterBtn", "wait 1", "show",
@@ -18,8 +18,6 @@ public class CharacterTests
             FirstItem, "click CharView/skills/skill1Btn", "show",
             "click CharView/discription/containerBtn", "click CharView/upgradeBtn", "wait 1.2", "show",
             "click CharView/upgradeBtn", "wait 0.3", "show",
-            // the premium character 102 (third item) is bought with 50 gems
-            "click CharView/tip/okTipBtn", "click CharView/charList/cItemBtn(Clone)#3", "click CharView/upgradeBtn", "wait 0.3",
         });
 
         string[] shows = HostRun.Shows(output);
@@ -49,8 +47,16 @@ public class CharacterTests
         Assert.Equal(2, run.Int("100level"));
         Assert.Equal(50, run.Int("jinbi"));
         Assert.Equal(4, run.Int("Xunzhang_100"));
+    }
+
+    [Fact]
+    public void APremiumCharacterIsBoughtWithGemsAfterALockedOneWasShown()
+    {
+        // No level cleared: the first character shows locked; the premium character 102 (third item) costs 50 gems.
+        HostRun run = HostRun.PastIntro(("Level_Number0", 0), ("zuanshi", 100));
+        run.Play(HostRun.ToMainScreen, new[] { "click GameView/characterBtn", "wait 1", "click CharView/charList/cItemBtn(Clone)#3", "click CharView/upgradeBtn", "wait 0.3" });
         Assert.Equal(1, run.Int("102buy"));
-        Assert.Equal(10, run.Int("zuanshi"));
+        Assert.Equal(50, run.Int("zuanshi"));
     }
 
     [Fact]

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Xunit;
 
-/// <summary>Choosing chapter 1 and a level starts the fight; a level not yet unlocked starts nothing.</summary>
+/// <summary>Choosing a chapter and a level starts the fight; a level not yet unlocked, or chapter 5, starts nothing.</summary>
 public class LevelStartTests
 {
     public static readonly string[] ToChapter1 = { "wait 3", "click EnterView/okBtn", "wait 6", "click GameView/chapter1Btn", "wait 1" };
@@ -35,5 +35,21 @@ public class LevelStartTests
         Assert.Contains("JingshiView/boValueText: 1/2 waves", shows[1]);
         Assert.Contains("ArmsControlView/heroBtn", shows[1]);
         Assert.DoesNotContain("no active object", output);
+    }
+
+    [Fact]
+    public void AChapter2LevelStartsItsOwnWavesAndChapter5StaysClosed()
+    {
+        string output = SavedRun(("Level_Number0", 16)).Play(HostRun.ToMainScreen, new[]
+        {
+            "click GameView/chapter5Btn", "wait 1", "show",
+            "click GameView/chapter2Btn", "wait 1", "click GameView/LevelContainer/levelItem5", "wait 8", "show",
+        });
+        string[] shows = HostRun.Shows(output);
+
+        Assert.DoesNotContain("LevelContainer", shows[0]);
+        Assert.Contains("views: ArmsControlView, JingshiView, NewHintTipsView", shows[1]);
+        Assert.Contains("JingshiView/boValueText: 1/3 waves", shows[1]);
+        Assert.DoesNotContain("Exception", output);
     }
 }

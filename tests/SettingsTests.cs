@@ -44,10 +44,11 @@ public class SettingsTests
     public void LeaderboardAndGemScoreGoToGameCenter()
     {
         HostRun run = Saved();
-        string output = run.Play(HostRun.ToMainScreen, new[] { "click listBtn", "click gemBtn", "wait 1", "click gems60", "wait 2" });
+        string output = run.Play(HostRun.ToMainScreen, new[] { "click gemBtn", "wait 1", "click gems60", "wait 2", "click ShopView/okBtn", "wait 1", "click listBtn" });
 
-        Assert.Contains("GameCenter: ShowLeaderboard", output);
         Assert.Contains("GameCenter: ReportScore zuanshi_count = 60", output);
+        // The board shown holds the reported score.
+        Assert.Contains("GameCenter: ShowLeaderboard\nGameCenter: leaderboard zuanshi_count: 60", output);
         Assert.Equal(60, run.Int("zuanshi_total"));
         Assert.Equal(160, run.Int("zuanshi"));
     }

@@ -12,6 +12,7 @@ public class WinLoseTests
             "click GameView/LevelContainer/levelItem2", "wait 110", "show",
             "click WinView/okBtn", "wait 2", "show",
             "click GameView/chapter1Btn", "wait 1", "click GameView/LevelContainer/levelItem3", "wait 8", "show",
+            "wait 110", "click WinView/okBtn", "wait 2", "show",
         }));
 
         Assert.Contains("WinView", shows[0]);
@@ -21,16 +22,17 @@ public class WinLoseTests
         Assert.Contains("views: GameView, NewHintTipsView", shows[1]);
         Assert.Contains("GameView/coinBtn/coinCountText: " + (100 + coins), shows[1]);
         Assert.Contains("GameView/gemBtn/gemCountText: " + (100 + gems), shows[1]);
-        // Level 3 is open now and starts.
+        // Level 3 is open now and starts; its win also ends back on the main screen.
         Assert.Contains("JingshiView/boValueText: 1/2 waves", shows[2]);
+        Assert.Contains("views: GameView, NewHintTipsView", shows[3]);
 
-        Assert.Equal(100 + coins, run.Int("jinbi"));
-        Assert.Equal(100 + gems, run.Int("zuanshi"));
+        Assert.Equal(HostRun.Number(shows[3], "coinCountText"), run.Int("jinbi"));
         Assert.Equal(1, run.Int("passLevel2"));
-        Assert.Equal(2, run.Int("Level_Number0"));
+        Assert.Equal(1, run.Int("passLevel3"));
+        Assert.Equal(3, run.Int("Level_Number0"));
         int stars = run.Int("0_levelStar_2");
         Assert.InRange(stars, 1, 3);
-        Assert.Equal(stars, run.Int("totalstar"));
+        Assert.Equal(stars + run.Int("0_levelStar_3"), run.Int("totalstar"));
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// Stand-in of the iOS Game Center leaderboard service: keeps the last score reported per board and logs what was asked. Signs nobody in.
+// Stand-in of the iOS Game Center leaderboard service: keeps the last score reported per board, logs what was asked and shows the boards it holds. Signs nobody in.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,7 +8,6 @@ public class IOSGameCenterManager
 
 	// Last score reported per leaderboard id.
 	public Dictionary<string, int> scores = new Dictionary<string, int>();
-	public int leaderboardShown;
 
 	public static IOSGameCenterManager GetInstance()
 	{
@@ -24,7 +23,7 @@ public class IOSGameCenterManager
 
 	public void ShowLeaderboard()
 	{
-		leaderboardShown++;
 		Debug.Log("GameCenter: ShowLeaderboard");
+		foreach (KeyValuePair<string, int> board in scores) Debug.Log("GameCenter: leaderboard " + board.Key + ": " + board.Value);
 	}
 }

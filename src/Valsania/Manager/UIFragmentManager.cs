@@ -98,8 +98,8 @@ namespace Valsania.Manager
 		public void ResetPieces()
 		{
 			_fracturedObject.ResetChunks ();
-			UIFragmentTrans.gameObject.SetActive (false);
 			UIFragmentTrans.GetComponentInChildren<ExplosionSource>().enabled = false;
+			UIFragmentTrans.gameObject.SetActive (false);
 			for (int i = 0; i < piecesTransList.Count; i++) {
 				// Pieces may be reparented by the explosion, so they are put back under UIFragment
 				// before their local pose is restored.
