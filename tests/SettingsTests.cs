@@ -43,13 +43,13 @@ public class SettingsTests
     [Fact]
     public void LeaderboardAndGemScoreGoToGameCenter()
     {
-        HostRun run = Saved();
-        string output = run.Play(HostRun.ToMainScreen, new[] { "click gemBtn", "wait 1", "click gems60", "wait 2", "click ShopView/okBtn", "wait 1", "click listBtn" });
+        HostRun run = new HostRun().Seed(("story_Enter", 1), ("newTeach_0", 1), ("totalstar", 10));
+        string output = run.Play(HostRun.ToMainScreen, new[] { "click gemBtn", "wait 1", "click starsForGems", "wait 2", "click ShopView/okBtn", "wait 1", "click listBtn" });
 
-        Assert.Contains("GameCenter: ReportScore zuanshi_count = 60", output);
+        Assert.Contains("GameCenter: ReportScore zuanshi_count = 20", output);
         // The board shown holds the reported score.
-        Assert.Contains("GameCenter: ShowLeaderboard\nGameCenter: leaderboard zuanshi_count: 60", output);
-        Assert.Equal(60, run.Int("zuanshi_total"));
-        Assert.Equal(160, run.Int("zuanshi"));
+        Assert.Contains("GameCenter: ShowLeaderboard\nGameCenter: leaderboard zuanshi_count: 20", output);
+        Assert.Equal(20, run.Int("zuanshi_total"));
+        Assert.Equal(120, run.Int("zuanshi"));
     }
 }

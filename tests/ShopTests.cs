@@ -1,7 +1,10 @@
 using System.Linq;
+using UnityEngine.Purchasing;
+using Valsania.Manager;
 using Xunit;
 
-/// <summary>The shop: chests, coins for gems and gems for stars, paid from the player's gems and stars.</summary>
+/// <summary>The shop: chests, coins for gems and gems for stars, paid from the player's gems and stars; gem packs are
+/// store purchases; a video gives gems.</summary>
 public class ShopTests
 {
     [Fact]
@@ -17,6 +20,7 @@ public class ShopTests
             "click coins500", "wait 0.5", "show", "wait 2",
             "click starsForGems", "wait 0.5", "show", "wait 2",
             "click medalChest", "wait 0.3", "show",
+            "click gems60", "wait 0.3", "show",
         });
 
         string[] shows = HostRun.Shows(output);
@@ -34,6 +38,9 @@ public class ShopTests
         // 30 gems are too few for the medal chest
         Assert.Contains("LableHint/Text: Not enough gems", shows[3]);
         Assert.Contains("ShopView/gemText: 30", shows[3]);
+        // a gem pack is a store purchase, and there is no store
+        Assert.Contains("LableHint/Text: OnPurchaseFailed : PurchasingUnavailable", shows[4]);
+        Assert.Contains("ShopView/gemText: 30", shows[4]);
 
         Assert.Equal(30, run.Int("zuanshi"));
         Assert.Equal(600, run.Int("jinbi"));
@@ -49,5 +56,38 @@ public class ShopTests
             }
         }
         Assert.Equal(5, stones);
+
+        // A paid pack, played in this process, where the test's own call makes the store stand-in pay.
+        UnityEngine.PlayerLoop.EngineLoop.Reset();
+        UnityEngine.PlayerPrefs.Folder = HostRun.PastIntro().PrefsDir;
+        Program.BuildScene();
+        foreach (string line in HostRun.ToMainScreen.Concat(new[] { "click GameView/gemBtn", "wait 1" }))
+        {
+            Program.Run(line);
+        }
+        int gems = CoinManager.GetInstance().GetCoin(CoinType.zuanshi);
+        IAPButton.storePays = true;
+        try
+        {
+            Program.Run("click gems320");
+        }
+        finally
+        {
+            IAPButton.storePays = false;
+        }
+
+        Assert.Equal(gems + 350, CoinManager.GetInstance().GetCoin(CoinType.zuanshi));
+        Assert.Equal(gems + 350, UnityEngine.PlayerPrefs.GetInt("zuanshi"));
+    }
+
+    [Fact]
+    public void AVideoGivesTenGems()
+    {
+        HostRun run = HostRun.PastIntro(("zuanshi", 40));
+        string output = run.Play(HostRun.ToMainScreen, new[] { "click GameView/videoBtn", "wait 1", "show" });
+
+        Assert.Contains("GameView/gemBtn/gemCountText: 50", HostRun.Shows(output)[0]);
+        Assert.Contains("GameCenter: ReportScore zuanshi_count", output);
+        Assert.Equal(1, run.Int("watch_movie_count"));
     }
 }
