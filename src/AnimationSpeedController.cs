@@ -11,15 +11,17 @@ public class AnimationSpeedController : StateMachineBehaviour {
 	// OnStateEnter is called when a transition starts and the state machine starts to evaluate this state
 	override public void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
 		animator.speed = speed;
+		_tick = 0;
 	}
 	
 	// OnStateUpdate is called on each Update frame between OnStateEnter and OnStateExit callbacks
 	override public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
 		_tick += Time.deltaTime;
 		// Clip length over state speed is the real playback time: a 2 s clip at speed 2 finishes
-		// after 1 s. Speed 0 makes this never fire. _tick is never reset, so after that it fires
-		// every frame.
+		// after 1 s. Speed 0 makes this never fire. _tick restarts on state entry and after each
+		// finish.
 		if (_tick > animator.GetCurrentAnimatorClipInfo (0) [0].clip.length / speed) {
+			_tick = 0;
 			if (isHideWhenFinishAnimation) {
 				animator.transform.parent.gameObject.SetActive (false);
 			}
