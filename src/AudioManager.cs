@@ -113,8 +113,11 @@ public class AudioClipItem
     public void Play(bool isLoop)
     {
         _isloop = isLoop;
+        // Still loading: OnUpdate starts playback once the clip arrives.
+        if (_rr != null)
+            return;
         audioSource.loop = isLoop;
-        audioSource.volume = isMusic ? 0.6f : 1;
+        audioSource.volume = (isMusic ? 0.6f : 1) * AudioManager.volume;
         audioSource.mute = isMusic ? AudioManager.isMusicMute : AudioManager.isSoundMute;
         _tick = 0;
         audioType = AudioType.Playing;
