@@ -36,7 +36,9 @@ namespace BehaviorDesigner.Runtime
                     Transform taskTransform = behaviorTree.behavior.transform;
                     // Camera.main is read again every frame here; the cached mainCamera only gates
                     // drawing, so no box is drawn until Start has found a main camera.
-                    Vector2 point = GUIUtility.ScreenToGUIPoint(Camera.main.WorldToScreenPoint(taskTransform.position));
+                    Vector3 screenPoint = Camera.main.WorldToScreenPoint(taskTransform.position);
+                    screenPoint.y = Screen.height - screenPoint.y;
+                    Vector2 point = GUIUtility.ScreenToGUIPoint(screenPoint);
                     var content = new GUIContent(guiDebugText);
                     var size = GUI.skin.label.CalcSize(content);
                     size.x += 14;
