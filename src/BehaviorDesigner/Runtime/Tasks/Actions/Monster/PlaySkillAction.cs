@@ -301,7 +301,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Actions.Monster
                 // Vector3.Angle is unsigned and measured from +x, so the angle runs from 0 to 180
                 // and dir.y alone decides up or down. A dir.y of exactly 0 goes down.
                 float angle = UnityEngine.Vector3.Angle(dir, new UnityEngine.Vector3(1, 0, 0));
-                float absAngle = UnityEngine.Mathf.Abs(angle);
+                float absAngle = UnityEngine.Mathf.Min(angle, 180 - angle);
 
                 // Below 20 degrees plays skillID, 20 up to 70 plays the first variant, and 70 and
                 // over plays the second. For dir (1, 1) the angle is 45, so skillIDUp plays.
