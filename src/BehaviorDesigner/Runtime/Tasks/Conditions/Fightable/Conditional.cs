@@ -225,7 +225,15 @@ namespace BehaviorDesigner.Runtime.Tasks.Conditions.Fightable
             {
                 if (Main.GetSelfTeamManager().shuijingEntity == null || Main.GetSelfTeamManager().shuijingEntity.fightData.hp <= 0)
                 {
-                    return GetTargetInRandom(random + 20);
+                    for (int i = 0; i < Main.GetSelfTeamManager().slotList.Count && i < 4; ++i)
+                    {
+                        if (Main.GetSelfTeamManager().slotList[i].currentGuard != null)
+                        {
+                            _fighatbleEntity.target = Main.GetSelfTeamManager().slotList[i].currentGuard;
+                            return TaskStatus.Success;
+                        }
+                    }
+                    return TaskStatus.Failure;
                 }
 
                 _fighatbleEntity.target = Main.GetSelfTeamManager().shuijingEntity;
