@@ -89,7 +89,7 @@ public class CharacterInfoConfigLoader {
 	}
 
 	public void initObjects(string s) {
-		String delimStr = Environment.NewLine;
+		String delimStr = "\n";
 		string[] str_line = Regex.Split(s, delimStr);
 		str_line = str_line.Select(e => e.Replace("\r", String.Empty)).ToArray();
 		// Row 0 is skipped, row 1 holds the field names, and data starts at row 2.
