@@ -73,7 +73,7 @@ public class CharacterPropertyConfigLoader {
 	}
 
 	public void initObjects(string s) {
-		String delimStr = Environment.NewLine;
+		String delimStr = "\n";
 		string[] str_line = Regex.Split(s, delimStr);
 		str_line = str_line.Select(e => e.Replace("\r", String.Empty)).ToArray();
 		// Line 1 names the columns by field name; rows start at index 2.
