@@ -16,7 +16,7 @@ public class DataManager {
 
 	public static int GetInt(string key)
 	{
-		int value = PlayerPrefs.GetInt(key);
+		int value = PlayerPrefs.GetInt(key, 45643);
 		value -= 45643;
 		return value;
 	}
