@@ -130,13 +130,13 @@ public class DirectionUI3D : MonoBehaviour
         // the arrow, otherwise 0.8.
         if (_Go != null)
         {
-            _transform.Translate(direction * 0.6f, Space.Self);
+            _transform.Translate(direction * 0.6f, Space.World);
 
             _Go.transform.position = _transform.transform.position;
         }
         else
         {
-            _transform.Translate(direction * 0.8f, Space.Self);
+            _transform.Translate(direction * 0.8f, Space.World);
         }
     }
 
