@@ -76,7 +76,7 @@ public class EnemyLevelProperyConfigLoader {
 	}
 
 	public void initObjects(string s) {
-		String delimStr = Environment.NewLine;
+		String delimStr = "\n";
 		string[] str_line = Regex.Split(s, delimStr);
 		str_line = str_line.Select(e => e.Replace("\r", String.Empty)).ToArray();
 		// Column names come from line 1, and data starts at line 2.
