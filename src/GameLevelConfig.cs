@@ -43,7 +43,7 @@ public class GameLevelConfigLoader {
 	}
 
 	public void initObjects(string s) {
-		String delimStr = Environment.NewLine;
+		String delimStr = "\n";
 		string[] str_line = Regex.Split(s, delimStr);
 		str_line = str_line.Select(e => e.Replace("\r", String.Empty)).ToArray();
 		// Line 1 holds the field names, so scene and level must appear there as column headers.
