@@ -112,7 +112,7 @@ namespace Horizon.BuffEditor
                     sb.SetMark("}");
                     break;
             }
-            // Any write error is swallowed, so a failed save leaves no trace and no exception.
+            // Any write error is logged, so a failed save leaves a trace.
             try
             {
 
@@ -120,9 +120,9 @@ namespace Horizon.BuffEditor
                 sw.Write(sb.GetData());
                 sw.Close();
             }
-            catch
+            catch (System.Exception e)
             {
-
+                Debug.LogError(e.ToString());
             }
         }
 
