@@ -41,15 +41,15 @@ namespace Horizon
                 {
                     scaleTarget = transform;
                 }
-                // The resting position is read from scaleTarget, which defaults to this transform.
-                m_startLocalPos = scaleTarget.GetComponent<RectTransform>().localPosition;
+                // The resting position is read from this transform, which the tweens move.
+                m_startLocalPos = transform.GetComponent<RectTransform>().localPosition;
             }
 
         }
         public void OnDisable()
         {
             hasSelection = false;
-            if (scaleTarget.GetComponent<RectTransform>().localPosition != m_startLocalPos)
+            if (transform.GetComponent<RectTransform>().localPosition != m_startLocalPos)
             {
                 transform.DOLocalMove(m_startLocalPos, duration);
             }
@@ -65,9 +65,9 @@ namespace Horizon
         public void OnPointerEnter(PointerEventData eventData)
         {
             isPointerInside = true;
-            // hightlight is an absolute local position, not an offset, so hover moves the button
-            // to (0,0,-80).
-            transform.DOLocalMove(hightlight, duration);
+            // hightlight is an offset from the resting position, so hover moves the button
+            // by (0,0,-80).
+            transform.DOLocalMove(m_startLocalPos + hightlight, duration);
         }
 
         public void OnPointerExit(PointerEventData eventData)
@@ -97,7 +97,7 @@ namespace Horizon
             // button.
             if (isPointerInside)
             {
-                transform.DOLocalMove(hightlight, duration);
+                transform.DOLocalMove(m_startLocalPos + hightlight, duration);
             }
             else
             {
@@ -119,7 +119,7 @@ namespace Horizon
             // is kept.
             if (isPointerDown == false)
             {
-                transform.DOLocalMove(hightlight, duration);
+                transform.DOLocalMove(m_startLocalPos + hightlight, duration);
             }
         }
 
