@@ -54,7 +54,7 @@ namespace Horizon
             if (scaleTarget.GetComponent<RectTransform>().localScale != m_Scale)
             {
                 // The return to resting scale is tweened over duration rather than set at once.
-                transform.DOScale(m_Scale, duration);
+                scaleTarget.DOScale(m_Scale, duration);
             }
 
             if (EventSystem.current != null &&
@@ -70,13 +70,13 @@ namespace Horizon
             isPointerInside = true;
             // hightlight is an absolute scale, so with the default (1,1,1) hover only shows a
             // change after a press or if the resting scale differs.
-            transform.DOScale(hightlight, duration);
+            scaleTarget.DOScale(hightlight, duration);
         }
 
         public void OnPointerExit(PointerEventData eventData)
         {
             isPointerInside = false;
-            transform.DOScale(m_Scale, duration);
+            scaleTarget.DOScale(m_Scale, duration);
         }
 
         public void OnPointerDown(PointerEventData eventData)
@@ -89,7 +89,7 @@ namespace Horizon
             isPointerDown = true;
 
             // With the defaults, pressing shrinks to 0.9 over 0.2 seconds.
-            transform.DOScale(pressed, duration);
+            scaleTarget.DOScale(pressed, duration);
         }
 
         public void OnPointerUp(PointerEventData eventData)
@@ -100,11 +100,11 @@ namespace Horizon
             // scale otherwise.
             if (isPointerInside)
             {
-                transform.DOScale(hightlight, duration);
+                scaleTarget.DOScale(hightlight, duration);
             }
             else
             {
-                transform.DOScale(m_Scale, duration);
+                scaleTarget.DOScale(m_Scale, duration);
             }
         }
 
@@ -121,7 +121,7 @@ namespace Horizon
             // While the pointer is held, selection does not override the pressed scale.
             if (isPointerDown == false)
             {
-                transform.DOScale(hightlight, duration);
+                scaleTarget.DOScale(hightlight, duration);
             }
         }
 
@@ -129,7 +129,7 @@ namespace Horizon
         {
             hasSelection = false;
             // Deselecting always returns to resting scale, even with the pointer inside.
-            transform.DOScale(m_Scale, duration);
+            scaleTarget.DOScale(m_Scale, duration);
         }
 
         public void OnMove(AxisEventData eventData)
