@@ -76,7 +76,7 @@ public class FightData {
 				effectModel.isOnSocket = true;
 				// Socket 2 is used when the list has at least three entries. With exactly two
 				// entries the code uses socket 1 and still logs an error.
-				if (defender.socketList.Count < 2)
+				if (defender.socketList.Count < 3)
 				{
 					Debug.LogError("defender socketlist < 2 : " + defender.name);
 					effectModel.target = defender.socketList[1].transform;
