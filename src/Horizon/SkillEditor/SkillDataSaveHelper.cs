@@ -127,14 +127,15 @@ namespace Horizon.SkillEditor
             }
 
             // The whole record is built in memory first and written in one step; StreamWriter with
-            // false replaces any existing file. Any exception from the write is swallowed, so a
-            // failed save leaves no error.
+            // false replaces any existing file. Any exception from the write is logged as an error,
+            // so a failed save is reported.
             try {
                 StreamWriter sw = new StreamWriter(path, false);
                 sw.Write(data.GetData());
                 sw.Close();
             }
-            catch {
+            catch (Exception e) {
+                Debug.LogError("Failed to save skill data to " + path + ": " + e);
             }
 
         }
