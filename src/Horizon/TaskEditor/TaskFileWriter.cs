@@ -68,17 +68,16 @@ namespace Horizon.TaskEditor
                 }
 
             }
-            // Any exception while writing is caught and ignored, so the caller gets no sign that
-            // the file was not saved.
+            // Any exception while writing is logged, so a failed save leaves a trace.
             try
             {
                 StreamWriter writer = new StreamWriter(filePath, false);
                 writer.Write(sb.GetData());
                 writer.Close();
             }
-            catch
+            catch (System.Exception e)
             {
-
+                Debug.LogError(e.ToString());
             }
         }
 
