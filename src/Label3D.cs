@@ -56,10 +56,12 @@ public class Label3D : MonoBehaviour
 	private static EZAnimation.Interpolator kc;
 	private static EZAnimation.Interpolator kd;
 	private static EZAnimation.Interpolator ke;
+	private Vector3 _labelStartLocalPosition;
 
 	private void Awake()
 	{
 		this._transform = base.transform;
+		this._labelStartLocalPosition = base.gameObject.GetComponentInChildren<UILabel>().transform.localPosition;
 	}
 
 	private void Start()
@@ -233,6 +235,7 @@ public class Label3D : MonoBehaviour
 	public IEnumerator ShowRecoveryLabelAnimation()
 	{
 		GameObject labelObj = base.gameObject.GetComponentInChildren<UILabel>().gameObject;
+		labelObj.transform.localPosition = this._labelStartLocalPosition;
 		// Healing numbers slide sideways 18 × 6 = 108 units with a spring curve instead of rising.
 		EZAnimation aa = AnimatePosition.Do(labelObj, EZAnimation.ANIM_MODE.To, labelObj.transform.localPosition + new Vector3(this._5_PosRadioRange * 6f, 0f, 0f), EZAnimation.spring, this._5_bloodrecovery_duration, 0f, null, null);
 		yield return new WaitForSeconds(this._5_bloodrecovery_duration);
