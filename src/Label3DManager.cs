@@ -140,7 +140,7 @@ public class Label3DManager : MonoBehaviour
 		UISlider componentInChildren2 = gameObject.GetComponentInChildren<UISlider>();
 		// content is the slider fill, 0 to 1.
 		componentInChildren2.value = content;
-		if (proType == EProgress3DType.Player)
+		if (proType == EProgress3DType.Player || proType == EProgress3DType.PlayerGreen || proType == EProgress3DType.PlayerPurple || proType == EProgress3DType.PlayerRed || proType == EProgress3DType.PlayerBlue)
 		{
 			// The "Backdrop", "Progress" and "TitleLabel" children must exist in the prefab; only
 			// "NameLabel" is null-checked.
