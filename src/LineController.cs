@@ -38,12 +38,11 @@ public class LineController : MonoBehaviour
         }
         else if (lineState == LineState.Hiding)
         {
-            if (choseEntity == null || choseEntity.fightData.hp <= 0)
+            if (choseEntity != null && choseEntity.fightData.hp > 0)
             {
-                return;
+                lineRenderer.SetPosition(1, choseEntity.GetPosition());
+                lineRenderer.SetPosition(0, this.transform.position);
             }
-            lineRenderer.SetPosition(1, choseEntity.GetPosition());
-            lineRenderer.SetPosition(0, this.transform.position);
 
             _color = _material.GetColor("_TintColor");
             _material.SetColor("_TintColor", new Color(1, 1, 1, _alpha));
