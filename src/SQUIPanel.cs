@@ -147,7 +147,7 @@ public class SQUIPanel : MonoBehaviour
                         Tween viewAnim = bfdotWeenAnims[animIdx].tween;
                         // A finished tween is rewound to its start values so it can be played
                         // again inside the new sequence.
-                        if (viewAnim.IsComplete())
+                        if (viewAnim != null && viewAnim.IsComplete())
                         {
                             /*把動畫轉到froms */
                             viewAnim.Rewind(true);
@@ -278,7 +278,7 @@ public class SQUIPanel : MonoBehaviour
                     if (bfdotWeenAnims[animIdx]._BFViewAnimType == BFViewAnimType.BringBack)
                     {
                         Tween viewAnim = bfdotWeenAnims[animIdx].tween;
-                        if (viewAnim.IsComplete())
+                        if (viewAnim != null && viewAnim.IsComplete())
                         {
                         }
 
