@@ -56,6 +56,8 @@ public class ShakeController : MonoBehaviour
     {
         if (isParticle)
         {
+            if (ps == null)
+                Start();
             StartCoroutine(StartParticleSystem());
         }
         else
