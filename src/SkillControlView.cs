@@ -82,8 +82,14 @@ public class SkillControlView : BaseView
             gameObject.SetActive(true);
         }
         List<int> ids = Main.GetEntityManager().playerEntity.skillList;
-        specialSkillBtns = _SpectialSkill.GetComponentsInChildren<HButton>();
+        specialSkillBtns = _SpectialSkill.GetComponentsInChildren<HButton>(true);
         int num = ids.Count;
+        for (int i = num; i < specialSkillBtns.Length; i++)
+        {
+            specialSkillBtns[i].gameObject.SetActive(false);
+            specialSkillBtns[i].Data = specialSkillBtns[i];
+            specialSkillBtns[i].onPointDown = null;
+        }
         for (int i = 0; i < num; i++)
         {
             int skillId = ids[i];
@@ -109,6 +115,10 @@ public class SkillControlView : BaseView
         Awake();
         UpdateSpecialSkillIds();
         _skillIdBtnDict.Clear();
+        if (specialSkillBtns == null)
+        {
+            return;
+        }
         for (int i = 0; i < specialSkillBtns.Length; i++)
         {
             if (specialSkillBtns[i].Data == specialSkillBtns[i])
