@@ -105,6 +105,13 @@ public class SwitchZhujueItem : MonoBehaviour
         {
             Main.GetSelfTeamManager().tapUI = false;
 
+            if (_type == SwitchCareerItem.SwitchCareerType.CantUse ||
+                _type == SwitchCareerItem.SwitchCareerType.NoJingshi ||
+                _type == SwitchCareerItem.SwitchCareerType.IsCurrent)
+            {
+                return;
+            }
+
             slotEntity.TurnTo(ctype);
             CoinManager.GetInstance().UseCoin(CoinType.jingshi, infoConfig.cost);
             Main.GetNotificationManager().SendNotification("SetJingshiValue", new object[] { CoinManager.GetInstance().GetCoin(CoinType.jingshi) });

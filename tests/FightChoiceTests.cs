@@ -29,6 +29,7 @@ public class FightChoiceTests
         const string slot = "tap -4.5 2.8", item1 = "click SwitchCareerView/container/item1/btn";
         string a = Save(11).Play(Start(11), new[] {
             "drag -1.5 1.2 -1.5 0.4", "wait 0.5", "show",
+            "click SwitchZhujueView/container/item3/btn", "wait 1", "click pc_tianlong",
             "tap 0.5 -3", "wait 2", "show",
             "tap 0.5 -2.2", "wait 0.5", "show",
             slot, "wait 0.5", "show",
@@ -41,6 +42,8 @@ public class FightChoiceTests
 
         // The hero dragged on its slot offers the three heroes; a terrain tap sends it there.
         Assert.Contains("SwitchZhujueView/container/item3/cantUseJingshiText", s[0]);
+        // That locked hero can't be picked.
+        Assert.Contains("no active object: pc_tianlong", a);
         Assert.DoesNotContain("SwitchZhujueView", s[1]);
         Assert.Contains("SwitchZhujueView", s[2]);
 
