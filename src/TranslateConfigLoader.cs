@@ -28,9 +28,9 @@ public class TranslateConfigLoader
     // 初始化配置文件对象
     public void initObjects(String s)
     {
-        String nl = Environment.NewLine;
-        // Splits on the platform newline, so on Windows "\r\n" is the separator and elsewhere "\n"
-        // is; any leftover "\r" is stripped next so values never end in it.
+        String nl = "\n";
+        // Splits on "\n" whatever the platform newline is, so "\r\n" and "\n" files both load;
+        // any leftover "\r" is stripped next so values never end in it.
         string[] lines = Regex.Split(s, nl);
         lines = lines.Select(e => e.Replace("\r", string.Empty)).ToArray();
         //第1行：参数名称列表
