@@ -21,6 +21,11 @@ public class TransparentCom : MonoBehaviour {
 		StartCoroutine(StartCor());
 	}
 
+	public void OnDisable()
+	{
+		StopAllCoroutines();
+	}
+
 	IEnumerator StartCor()
 	{
 		float tick = 0;

@@ -188,5 +188,7 @@ namespace UnityEngine
 		{
 			if (routine != null && routine.owner == this) routine.done = true;
 		}
+
+		public void StopAllCoroutines() => EngineLoop.StopAll(this);
 	}
 }
