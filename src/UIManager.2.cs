@@ -248,7 +248,7 @@ public class UIManager : MonoBehaviour, IBaseEventAction
         if (!_allSceneViewsOriginPool.ContainsKey(prefab.name))
         {
             // The key is the prefab's own name, not the requested path. CreateView looks the pool
-            // up by the full requested name, so both must match for a later lookup to hit.
+            // up by the last segment of the requested name, which matches this key.
             _allSceneViewsOriginPool.Add(prefab.name, prefab);
         }
         return _allSceneViewsOriginPool[prefab.name];
@@ -281,7 +281,7 @@ public class UIManager : MonoBehaviour, IBaseEventAction
             string viewObjName = name;
 
             // For a path like "Folder/SomeView", only the last segment is used for the hierarchy
-            // lookup and as the final object name. The full string is still used as the pool key.
+            // lookup and as the final object name. The last segment is also used as the pool key.
             if (name.Contains("/"))
             {
                 string[] viewObjNames = name.Split('/');
@@ -317,22 +317,22 @@ public class UIManager : MonoBehaviour, IBaseEventAction
 
             if (viewObj == null)
             {
-                if (_allSceneViewsOriginPool.ContainsKey(name))
+                if (_allSceneViewsOriginPool.ContainsKey(viewObjName))
                 {
-                    viewObj = Instantiate(_allSceneViewsOriginPool[name]) as GameObject;
+                    viewObj = Instantiate(_allSceneViewsOriginPool[viewObjName]) as GameObject;
                 }
                 else
                 {
                     // On a pool miss, CacheView registers the template under the last path
-                    // segment, but the instantiate below reads the pool by the full name. For a
-                    // bare name both keys are the same.
+                    // segment, and the instantiate below reads the pool by that same key. For a
+                    // bare name it equals the full name.
                     viewObj = CacheView(viewObjName);
                     if (viewObj == null)
                     {
                         Debug.LogError("Create ViewName : " + name + "is not exist in Hierarchy or Bundle, or Resources/UI !");
                         return null;
                     }
-                    viewObj = Instantiate(_allSceneViewsOriginPool[name]) as GameObject;
+                    viewObj = Instantiate(_allSceneViewsOriginPool[viewObjName]) as GameObject;
                 }
             }
 
@@ -1249,12 +1249,6 @@ public class UIManager : MonoBehaviour, IBaseEventAction
             return;
         }
 
-        // The joystick is re-enabled only when both stacks are already empty before this close,
-        // not when the pop below empties them.
-        if (_popups.Count == 0 && _views.Count == 0)
-        {
-            Main.GetNotificationManager().SendNotification("SetJoystickActiveState", true);
-        }
         if (_stacks.Count > 0)
         {
             SQUIPanel viewPanel = _stacks.Peek().viewPanel;
@@ -1264,6 +1258,11 @@ public class UIManager : MonoBehaviour, IBaseEventAction
             // The popped entry is animated out after it has left the stack, so ViewCloseBack at
             // animation end no longer finds it on the stack and can call OnRemove.
             ViewBringCloseBack(bringBackView);
+        }
+        // The joystick is re-enabled when both stacks are empty after this close.
+        if (_popups.Count == 0 && _views.Count == 0)
+        {
+            Main.GetNotificationManager().SendNotification("SetJoystickActiveState", true);
         }
         if (viewType == VIEW_TYPE.POPUP)
         {
@@ -1353,21 +1352,21 @@ public class UIManager : MonoBehaviour, IBaseEventAction
     public void CloseToView(string name)
     {
         Debug.LogError("CloseToView: " + name);
-        // Closed entries skip the close animation. When the named view is found with more entries
-        // below, the entry directly beneath it is popped too, and name is opened again as a fresh
-        // entry. If the name is never found, the whole stack ends up closed.
+        // Closed entries skip the close animation and are hidden at once. When the named view
+        // reaches the top, it is reopened through OpenView. If the name is never found, the whole
+        // stack ends up closed.
         while (_views.Count > 0)
         {
-            ViewInfo view = _views.Pop();
-            //CloseView 1 : BringBackAnim
-            ViewCloseBack(view);
             //Contain
-            if (view.viewName.Equals(name) && _views.Count > 0)
+            if (_views.Peek().viewName.Equals(name))
             {
-                _views.Pop();
                 OpenView(name);
                 return;
             }
+            ViewInfo view = _views.Pop();
+            //CloseView 1 : BringBackAnim
+            view.viewPanel.SetShowState(false);
+            ViewCloseBack(view);
         }
         Debug.LogError("Warning: View " + name + " is not in the view stack!!!!");
     }
@@ -1452,7 +1451,6 @@ public class UIManager : MonoBehaviour, IBaseEventAction
             //Contain
             if (view.viewName.Equals(name) && _popups.Count > 0)
             {
-                ViewInfo popViewInfo = _popups.Pop();
                 OpenPopup(name);
                 UnBlockUiIfNeeded();
                 return;
