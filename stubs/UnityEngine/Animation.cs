@@ -107,5 +107,9 @@ namespace UnityEngine
 			EnsureStarted();
 			return clip == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = clip } };
 		}
+
+		// A trigger switches at once, so there is never a transition and no next state.
+		public bool IsInTransition(int layerIndex) => false;
+		public AnimatorClipInfo[] GetNextAnimatorClipInfo(int layerIndex) => new AnimatorClipInfo[0];
 	}
 }
