@@ -75,13 +75,13 @@ namespace Valsania.Buff
                 {
                     hp = temp;
                 }
-                // HP is clamped to maxHP. Below zero, the target gets Dead(), HP is stored as 0
-                // and the method returns before the speed refresh. Exactly 0 does not call Dead().
+                // HP is clamped to maxHP. At or below zero, the target gets Dead(), HP is stored as 0
+                // and the method returns before the speed refresh. Exactly 0 also calls Dead().
                 if (hp > attributeBuff.target.fightData.maxHP)
                 {
                     hp = attributeBuff.target.fightData.maxHP;
                 }
-                else if (hp < 0)
+                else if (hp <= 0)
                 {
                     hp = 0;
                     attributeBuff.target.Dead();
@@ -116,7 +116,7 @@ namespace Valsania.Buff
                 {
                     realHP = attributeBuff.target.fightData.maxHP;
                 }
-                else if (realHP < 0)
+                else if (realHP <= 0)
                 {
                     realHP = 0;
                     attributeBuff.target.Dead();
