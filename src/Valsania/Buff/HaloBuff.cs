@@ -15,6 +15,8 @@ namespace Valsania.Buff
 
 		private List<CharacterEntity> _entityList = new List<CharacterEntity>();
 
+		private List<KeyValuePair<CharacterEntity, int>> _appliedList = new List<KeyValuePair<CharacterEntity, int>>();
+
 		public HaloBuff ()
 		{
 		}
@@ -112,15 +114,19 @@ namespace Valsania.Buff
 				for (int j = 0; j < entityList.Count; j++) 
 				{
 					CharacterEntity entity = entityList[j];
-					// An entity gets halo buffs once per halo lifetime; _entityList is shared by
-					// all items.
-					if(_entityList.Contains(entity))
+					// An entity gets each item's halo buff once per halo lifetime.
+					KeyValuePair<CharacterEntity, int> applied = new KeyValuePair<CharacterEntity, int>(entity, i);
+					if(_appliedList.Contains(applied))
 					{
 						continue;
 					}
 					// The halo owner is passed as attacker.
 					entity.AddBuff(item.buffID, target, true);
-					_entityList.Add(entity);
+					_appliedList.Add(applied);
+					if(!_entityList.Contains(entity))
+					{
+						_entityList.Add(entity);
+					}
 				}
 			}
         }
@@ -143,6 +149,7 @@ namespace Valsania.Buff
 			}
 			// Emptied so a pooled halo starts with no recorded entities.
 			_entityList.Clear();
+			_appliedList.Clear();
 		}
     }
 }
