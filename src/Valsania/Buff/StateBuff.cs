@@ -96,7 +96,6 @@ namespace Valsania.Buff
 			// A target that died while controlled stays dead; returning before the idle reset
 			// keeps it from being revived into IdleState.
 			if (target.state == StateType.DeadState) {
-				base.OnDestroy ();
 				return;
 			}
 				// Control always ends in idle, not in the state saved at start.
