@@ -52,7 +52,7 @@ namespace Valsania.Components
                 }
                 else if(buffItemInSkillEvent.targetType == TargetType.minHpFriend)
                 {
-                    var targets = Main.GetEntityManager().GetTargets(false);
+                    var targets = Main.GetEntityManager().GetTargets(_entity.isEnemy);
                     CharacterEntity character = GetMinHpCharacter(targets);
                     if (character != null)
                     {
