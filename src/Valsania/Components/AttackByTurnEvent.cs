@@ -41,9 +41,8 @@ namespace Valsania.Components
                 if (_entity.findTargetIndex >= _entity.targets.Count)
                 {
                     _entity.findTargetIndex = 0;
-                    // After wrapping to 0, the loop stops without checking entry 0 again. The hp
-                    // check below catches a dead entry there.
-                    break;
+                    // After wrapping to 0, the loop checks entry 0 again.
+                    continue;
                 }
             }
             if (_entity.findTargetIndex >= _entity.targets.Count)
