@@ -65,7 +65,7 @@ namespace Valsania.Components
                 _acceY = (2 * heightDistance - 2 * _duration * _speedY) / _duration / _duration;
                 _direction = _targetPosition - transform.position;
                 _direction.y = 0;
-                _isSpeedYZero = _speedY == 0;
+                _isSpeedYZero = _speedY == 0 && _acceY == 0;
             }
             else if (moveType == MissileMoveType.bessel)
             {
@@ -116,6 +116,7 @@ namespace Valsania.Components
             if (moveType == MissileMoveType.parabola)
             {
                 Vector3 pos = transform.position;
+                _time += deltaTime;
                 transform.position += _direction.normalized * deltaTime * speed;
                 if (!_isSpeedYZero)
                 {
