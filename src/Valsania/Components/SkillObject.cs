@@ -343,7 +343,7 @@ namespace Valsania.Components
                     return;
                 }
             }
-            if (_model.propertyModel.needToTurnZ == false)
+            if (_model.propertyModel.needToTurnZ == false || entity.target == null)
             {
                 return;
             }
