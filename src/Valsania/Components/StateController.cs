@@ -257,7 +257,7 @@ namespace Valsania.Components
         private StateType GetStateType(string stateName)
         {
             StateType stateType = StateType.IdleState;
-            if (stateName.Contains("idle") || stateName.Contains("stand") || stateName.Contains("daiji"))
+            if ((stateName.Contains("idle") || stateName.Contains("stand") || stateName.Contains("daiji")) && !stateName.Contains("zhandoudaiji"))
             {
                 idleAnimationName = stateName;
                 stateType = StateType.IdleState;
