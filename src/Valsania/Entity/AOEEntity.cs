@@ -194,11 +194,10 @@ namespace Valsania.Entity
             
             for (int i = 0; i < targets.Count; i++)
             {
-                // An already hit target ends the whole pass, not just this entry, so later targets
-                // in the list are not checked in this call.
+                // An already hit target is skipped; later targets in the list are still checked.
                 if (_hitTargetList.Contains(targets[i]))
                 {
-                    return;
+                    continue;
                 }
                 var target = targets[i];
                 if (!target.CanBeAttack())
