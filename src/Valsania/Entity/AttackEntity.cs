@@ -99,10 +99,10 @@ namespace Valsania.Entity
 			{
 				_intervalTime += Time.deltaTime;
 				// With several hits, duration is the gap between searches, and the attack stops
-				// once the count is greater than hitCount, which allows hitCount+1 searches.
+				// once the count reaches hitCount, which allows hitCount searches.
 				if (_eventModel.hitCount > 1)
 				{
-					if (_hitCount > _eventModel.hitCount)
+					if (_hitCount >= _eventModel.hitCount)
 					{
 						Clear();
 						return;
