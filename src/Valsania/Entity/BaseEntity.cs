@@ -111,6 +111,11 @@ namespace Valsania.Entity
             }
             boxCollider2D = go.GetComponentInChildren<BoxCollider2D>();
             animator = go.GetComponentInChildren<Animator>();
+            if (_stopWithoutIsStop)
+            {
+                _stopWithoutIsStop = false;
+                StopAnimationWithoutIsStop();
+            }
             go.transform.position = _model.position;
             go.transform.localScale = _model.scale;
             if (boxCollider2D != null)
