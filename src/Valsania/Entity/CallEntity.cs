@@ -128,6 +128,7 @@ namespace Valsania.Entity
             else
             {
                 Main.GetSelfTeamManager().RemoveItem(this);
+                Main.GetSelfTeamManager().RemoveFront(this);
             }
             fightData.hp = 0;
             base.Clear();
