@@ -669,7 +669,7 @@ namespace Valsania.Entity
         protected void PlayBeatenAnimationAndEffect(int beatenType, BeatenModel beatenModel, BeatenEffectModel
             beatenEffectModel)
         {
-            if (beatenType == 1)
+            if (beatenType == 0 || beatenType == 1 || beatenType == 2)
             {
                 if (beatenType == 0)
                 {
