@@ -126,6 +126,7 @@ namespace Valsania.Entity
             if (_coroutine != null)
             {
                 StopCoroutine(_coroutine);
+                _coroutine = null;
                 StopEffectCor();
             }
         }
@@ -170,6 +171,7 @@ namespace Valsania.Entity
                 }
             }
 
+            _coroutine = null;
             StopEffectCor();
         }
 
