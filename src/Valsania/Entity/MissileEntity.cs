@@ -141,10 +141,11 @@ namespace Valsania.Entity
 
         public void Hit()
         {
-            // A target already at zero hp or below takes no damage and the missile is not cleared
-            // here.
-            if (_target.fightData.hp <= 0)
+            // A target already at zero hp or below takes no damage and the missile is cleared.
+            if (_target.fightData.hp <= 0) {
+                Clear ();
                 return;
+            }
 
             if (_missileModel.isArea) {
                 BoomEffect ();
