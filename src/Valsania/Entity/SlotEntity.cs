@@ -109,7 +109,7 @@ namespace Valsania.Entity
             if (guardTypeList.Count > currentGuardIndex)
             {
                 int type = guardTypeList[currentGuardIndex];
-                guardTypeList.Remove(currentGuardIndex);
+                guardTypeList.RemoveAt(currentGuardIndex);
                 if (guardEntityList.ContainsKey(type))
                 {
                     guardEntityList.Remove(type);
