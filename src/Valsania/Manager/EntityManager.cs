@@ -284,7 +284,7 @@ namespace Valsania.Manager
 				if (!tempEntity.gameObject.activeSelf || !tempEntity.CanBeAttack()) {
 					continue;
 				}
-				float tempForword = entity.go.transform.eulerAngles.y - tempEntity.go.transform.eulerAngles.y;
+				float tempForword = Mathf.Abs(entity.go.transform.eulerAngles.y - tempEntity.go.transform.eulerAngles.y);
 				// A difference between 180 and 360 is folded to its short side. For example, 300
 				// becomes 60.
 				if (tempForword > 180 && tempForword < 360) {
