@@ -76,6 +76,7 @@ namespace Valsania.Manager
             _shuijingPositionMap.Add(2, new Vector3(-6.7f, 0, 0));
             _shuijingPositionMap.Add(3, new Vector3(-6.5f, 0, 0));
             _shuijingPositionMap.Add(4, new Vector3(-6.5f, 0, 0));
+            _shuijingPositionMap.Add(5, new Vector3(-6.7f, 0, 0));
         }
 
         public void OnInit()
@@ -420,7 +421,7 @@ namespace Valsania.Manager
             }
 
             // Dragging moves the marker only for a living front-line entity picked on press.
-            if (GameInput.GetMouseButtonMove(0))
+            if (GameInput.GetMouseButtonMove(0) && SkillController.waitSkillObject == null)
             {
                 // 玩家按住场景移动玩家
                 RaycastHit hit;
