@@ -20,6 +20,7 @@ namespace Valsania.Manager
 		private Camera _UICamera;
 
 		private Coroutine _cor;
+		private Texture2D _captureTex;
 		private bool isReseted = true;
 		public UIFragmentManager ()
 		{
@@ -79,8 +80,12 @@ namespace Valsania.Manager
 
 		IEnumerator StartBreakCor()
 		{
+			if (_captureTex != null) {
+				GameObject.Destroy (_captureTex);
+			}
 			// The capture is fixed at 1920 by 1080 pixels regardless of the screen size.
 			Texture2D rt = CaptureCamera (_UICamera, new Rect (0, 0, 1920, 1080));
+			_captureTex = rt;
 			UIFragmentTrans.gameObject.SetActive (true);
 			for (int i = 0; i < piecesTransList.Count; i++) {
 				Renderer ren = piecesTransList [i].GetComponent<Renderer> ();
