@@ -17,11 +17,12 @@ namespace uTools{
 		/// </summary>
 		public int digits = 0;
 		/// <summary>
-		/// The incoming float is shown rounded to digits places, e.g. 12.37 with digits 1 shows
-		/// 12.4.
+		/// The incoming factor is mapped between from and to, and the result is shown rounded to
+		/// digits places, e.g. 12.37 with digits 1 shows 12.4.
 		/// </summary>
 		protected override void OnUpdate(float value, bool isFinished){
-			cacheText.text = System.Math.Round((double)value, digits).ToString();
+			this.value = from + value * (to - from);
+			cacheText.text = System.Math.Round((double)this.value, digits).ToString();
 		}
 		static public uTweenText Begin(UnityEngine.UI.Text label,float from,float to,float duration,float delay){
 			uTweenText comp = uTweener.Begin<uTweenText>(label.gameObject,duration);
