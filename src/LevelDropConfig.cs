@@ -46,7 +46,7 @@ public class LevelDropConfigLoader {
 	}
 
 	public void initObjects(string s) {
-		String delimStr = Environment.NewLine;
+		String delimStr = "\n";
 		string[] str_line = Regex.Split(s, delimStr);
 		str_line = str_line.Select(e => e.Replace("\r", String.Empty)).ToArray();
 		// Headers are read from line 1, and rows from line 2 onward.
