@@ -53,6 +53,14 @@ namespace BehaviorDesigner.Runtime.Tasks.Conditions.Fightable
                         continue;
                     }
                 }
+                if (_fighatbleEntity.target != null && _fighatbleEntity.target != fighatbles[i])
+                {
+                    var oldEnemy = (Valsania.Entity.EnemyEntity)_fighatbleEntity.target;
+                    if (oldEnemy.attacker == _fighatbleEntity)
+                    {
+                        oldEnemy.attacker = null;
+                    }
+                }
                 _fighatbleEntity.target = fighatbles[i];
                 ((Valsania.Entity.EnemyEntity)fighatbles[i]).attacker = _fighatbleEntity;
                 break;
