@@ -76,7 +76,7 @@ public class CharacterBaikeView : BaseView
             }
         }
         nameText.text = baikeItem.characterInfo.name;
-        discText.text = baikeItem.characterInfo.name;
+        discText.text = TranslateConfig.GetLValue(baikeItem.characterInfo.contentTranslateID);
 
         skillTitle.text = "技能介绍";
 
