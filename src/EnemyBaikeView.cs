@@ -150,10 +150,10 @@ public class EnemyBaikeView : BaseView
         _page = pageItem.pageNumber;
 
         //信息初始化
+        var itemIndex = 0;
         if (EnemyLevelPropertyConfig.sceneMap.ContainsKey(pageItem.pageNumber))
         {
             var list = EnemyLevelPropertyConfig.sceneMap[pageItem.pageNumber];
-            var itemIndex = 0;
             for (int i = 0; i < list.Count; i++)
             {
                 // Enemies without an icon get no slot, so slot order follows only the entries that
@@ -169,8 +169,13 @@ public class EnemyBaikeView : BaseView
                 }
             }
         }
+        // Slots past the filled count are hidden, so none keeps an enemy of another page.
+        for (int i = 0; i < enemyBaikeItemList.Count; i++)
+        {
+            enemyBaikeItemList[i].gameObject.SetActive(i < itemIndex);
+        }
 
-        // Requires at least one slot; slots past the filled count keep old data.
+        // Requires at least one slot.
         ShowInfo(enemyBaikeItemList[0]);
 
         //page状态

@@ -22,7 +22,7 @@ public class EncyclopediaTests
             "click EnemyBaikeView/enemy4", "show",
             "click EnemyBaikeView/page2", "click EnemyBaikeView/enemy4", "show",
             "click EnemyBaikeView/nextPageBtn", "click EnemyBaikeView/nextPageBtn", "click EnemyBaikeView/nextPageBtn",
-            "click EnemyBaikeView/nextPageBtn", "show",
+            "click EnemyBaikeView/nextPageBtn", "click EnemyBaikeView/enemy4", "show",
             "click EnemyBaikeView/okBtn", "wait 1", "click BaikeView/tipBtn", "wait 1", "click StrategyTipsView/lastBtn", "show",
             "click StrategyTipsView/nextBtn", "click StrategyTipsView/nextBtn", "click StrategyTipsView/nextBtn",
             "click StrategyTipsView/nextBtn", "click StrategyTipsView/nextBtn", "show",
@@ -38,6 +38,8 @@ public class EncyclopediaTests
         {
             Assert.Contains("CharacterBaikeView/nameText: " + names[i] + "\n", shows[i + 1]);
         }
+        // The detail panel shows the hero's description under its name.
+        Assert.Contains("CharacterBaikeView/discText: A hero: the Swordsman.", shows[1]);
         int s = names.Length + 1;
         Assert.Contains("CharacterBaikeView/skillDisc: Casts Hero Strike.", shows[s]);
         Assert.Contains("EnemyBaikeView/nameText: slime", shows[s + 1]);
@@ -46,6 +48,8 @@ public class EncyclopediaTests
         Assert.Contains("EnemyBaikeView/nameText: huomo", shows[s + 3]);
         Assert.Contains("EnemyBaikeView/nextPageBtn/lock/lockText: end", shows[s + 4]);
         Assert.DoesNotContain("lastPageBtn/lock", shows[s + 4]);
+        // The last page has three enemies: its fourth slot is hidden, not left holding page 4's enemy.
+        Assert.Contains("no active object: EnemyBaikeView/enemy4", output);
         Assert.Contains("StrategyTipsView/numberText: 1/5", shows[s + 5]);
         Assert.Contains("StrategyTipsView/numberText: 5/5", shows[s + 6]);
         Assert.Contains("StrategyTipsView/numberText: 4/5", shows[s + 7]);
