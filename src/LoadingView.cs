@@ -229,14 +229,20 @@ public class LoadingView : BaseView
 		}
 		leftDoor.transform.position = _originalLeftDoorPosition;
 		rightDoor.transform.position = _originalRightDoorPosition;
-		HideCor();
+		// Skipped when SetProgress already ran HideCor for this load.
+		if (_isTimer)
+		{
+			HideCor();
+		}
 	}
 
 	/// <summary>
-	/// The load counters are reset first, so later progress reports start from zero.
+	/// The load counters are reset first, so later progress reports start from zero. Clearing
+	/// _isTimer makes it run once per load.
 	/// </summary>
 	private void HideCor()
 	{
+		_isTimer = false;
 		MyGameManager.currentLoadedNumberStartFightScene = 0;
 		MyGameManager.loadingObjectNumberStartFightScene = 0;
 		// While tutorial step 3 is not passed, the two tutorial pages are shown instead of the
