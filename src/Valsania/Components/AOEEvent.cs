@@ -95,9 +95,7 @@ namespace Valsania.Components
                 }
                 else if (aoeModel.areaPositionInfo.findTargetType == AttackAmountsType.farest)
                 {
-                    // This calls the same nearest query as the branch above, so farest currently
-                    // gives the same result as nearest.
-                    List<CharacterEntity> farestTargets = Main.GetEntityManager().GetNearestTargets(_entity, _entity.fieldOfView, aoeModel.areaPositionInfo.index + 1, false);
+                    List<CharacterEntity> farestTargets = Main.GetEntityManager().GetFarestTargets(_entity, _entity.fieldOfView, aoeModel.areaPositionInfo.index + 1);
                     if (farestTargets == null)
                     {
                         return;
