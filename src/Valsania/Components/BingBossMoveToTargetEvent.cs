@@ -100,11 +100,9 @@ namespace Valsania.Components
 
         void GetTarget()
         {
-            // A target that is still alive is dropped, so a new random target is picked on the
-            // next call.
+            // A target that is still alive is kept; a new random one is picked only once it dies.
             if (_currentTarget != null && _currentTarget.state != StateType.DeadState && _currentTarget.fightData.hp > 0)
             {
-                _currentTarget = null;
                 return;
             }
             // Picks a random character from the front row first, then from the back row, and
