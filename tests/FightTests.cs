@@ -56,7 +56,7 @@ public class FightTests
         Assert.True(Regex.Matches(output, "no active object: crit").Count < 60, output);
     }
 
-    static CharacterEntity Unit(float x = 0f)
+    internal static CharacterEntity Unit(float x = 0f)
     {
         CharacterEntity unit = new GameObject("unit").AddComponent<CharacterEntity>();
         unit.go = new GameObject("body");
@@ -149,6 +149,21 @@ public class FightTests
         Assert.Equal(2, new HashSet<CharacterEntity>(two).Count);
         Assert.Equal(3, TargetFindManager.SelectTargets(Items((near, 3f), (far, 4f), (outside, 9.5f)),
             new HitAmountsInfo { attackAmountsType = AttackAmountsType.random, numbers = 5 }).Count);
+    }
+
+    [Fact]
+    public void ARectangleAreaFindsRoundBodies()
+    {
+        EngineLoop.Reset();
+        Program.BuildScene();
+        CharacterEntity owner = Unit(), round = Unit(1f);
+        round.shapeData = new RoundShape { radius = 0.5f };
+        Main.GetEnemyTeamManager().enemyList.Add(round);
+
+        // A 4 long, 2 wide rectangle centred on the owner holds the round body at x 1.
+        List<CharacterEntity> found = TargetFindManager.FindTargetInRectangle(new RectangleShape { width = 2f, length = 4f }, owner, true,
+            Vector3.zero, 0f, new HitAmountsInfo { attackAmountsType = AttackAmountsType.all });
+        Assert.Equal(new[] { round }, found);
     }
 
     static List<TargetItem> Items(params (CharacterEntity target, float distance)[] found)

@@ -225,14 +225,13 @@ namespace Valsania.Manager
 
 
         /// <summary>
-        /// shapeInfo is cast to HalfRectangleShape, and only targets of the position shape type are
-        /// tested; round and rectangle targets are never returned.
+        /// shapeInfo must be a RectangleShape, centred on position.
         /// </summary>
         public static List<CharacterEntity> FindTargetInRectangle(BaseShapeInfo shapeInfo, CharacterEntity owner, bool isEnemy, Vector3 position, float angle, HitAmountsInfo hitAmountsInfo)
         {
             List<TargetItem> targets = new List<TargetItem>();
             List<CharacterEntity> characters = Main.GetEntityManager().GetTargets(owner, isEnemy, owner.fieldOfView);
-            HalfRectangleShape hs = (HalfRectangleShape)shapeInfo;
+            RectangleShape hs = (RectangleShape)shapeInfo;
             for (int i = 0; i < characters.Count; i++)
             {
                 CharacterEntity character = characters[i];
@@ -252,6 +251,31 @@ namespace Valsania.Manager
                 else if (tempShapeInfo.aoeShapeType == ShapeType.position)
                 {
                     float distance = AreaCheck.CheckPositionInRectangle(tempPos, position, angle, hs.width, hs.length);
+                    if (distance > 0)
+                    {
+                        TargetItem item = new TargetItem();
+                        item.target = character;
+                        item.distance = distance;
+                        targets.Add(item);
+                    }
+                }
+                else if (tempShapeInfo.aoeShapeType == ShapeType.round)
+                {
+                    float radius = ((RoundShape)tempShapeInfo).radius;
+                    float distance = AreaCheck.CheckRoundInRectangle(tempPos, radius, position, angle, hs.width, hs.length);
+                    if (distance > 0)
+                    {
+                        TargetItem item = new TargetItem();
+                        item.target = character;
+                        item.distance = distance;
+                        targets.Add(item);
+                    }
+                }
+                else if (tempShapeInfo.aoeShapeType == ShapeType.half_halfRectangle)
+                {
+                    float width = ((HalfHalfRectangleShape)tempShapeInfo).width;
+                    float length = ((HalfHalfRectangleShape)tempShapeInfo).length;
+                    float distance = AreaCheck.CheckRectangleInRectangle(tempPos, character.go.transform.eulerAngles.y, width, length, position, angle, hs.width, hs.length);
                     if (distance > 0)
                     {
                         TargetItem item = new TargetItem();
