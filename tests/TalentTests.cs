@@ -42,6 +42,17 @@ public class TalentTests
     }
 
     [Fact]
+    public void BloodThirstGivesEachLevelsOwnBuff()
+    {
+        UnityEngine.PlayerLoop.EngineLoop.Reset();
+        Valsania.Entity.CharacterEntity unit = FightTests.Unit();
+        unit.buffController = new Valsania.Components.BuffController { entity = unit };
+
+        new BloodThirstyTalent { talentLevel = 4 }.Deal(new TalentModel { data = new object[] { unit } });
+        Assert.Equal(20033, unit.buffController.stateBuffList[0].model.id);
+    }
+
+    [Fact]
     public void CanUpgradeReadyTooFewGemsNotOpenMaxAndTooFewStones()
     {
         PlayerPrefs.SetInt("talentLevelRootTalent", 0);

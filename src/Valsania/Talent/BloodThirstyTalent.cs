@@ -17,7 +17,7 @@ namespace Valsania.Talent
 
         public int buff3 = 20032;
 
-        public int buff4 = 20032;
+        public int buff4 = 20033;
 
         public BloodThirstyTalent()
         {
