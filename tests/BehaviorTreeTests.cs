@@ -1,5 +1,7 @@
 using System.IO;
 using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using BehaviorDesigner.Runtime.Tasks.Conditions.Fightable;
 using UnityEngine;
 using UnityEngine.PlayerLoop;
 using Valsania.Entity;
@@ -37,5 +39,32 @@ public class BehaviorTreeTests
         EngineLoop.Step();
         EngineLoop.Step();
         Assert.Equal(1, (int)tree.GetVariable("dead").GetValue());
+    }
+
+    [Fact]
+    public void ConditionsReadTheFacingAndAngleTheAlertCheckSets()
+    {
+        EngineLoop.Reset();
+        Program.BuildScene();
+        CharacterEntity enemy = FightTests.Unit(2f), hero = FightTests.Unit(0f);
+        enemy.isEnemy = true;
+        enemy.spriteRenderer = enemy.go.AddComponent<SpriteRenderer>();
+        Main.GetSelfTeamManager().teamList.Add(hero);
+        BehaviorTree tree = new GameObject("ai").AddComponent<BehaviorTree>();
+        tree.mBaseEntity = enemy;
+
+        // The hero is on the enemy's left, so the alert check turned it with flipX: the hero is in front.
+        enemy.spriteRenderer.flipX = true;
+        HasTargetFront front = new HasTargetFront { Owner = tree };
+        front.OnAwake();
+        Assert.Equal(TaskStatus.Success, front.OnUpdate());
+        enemy.spriteRenderer.flipX = false;
+        Assert.Equal(TaskStatus.Failure, front.OnUpdate());
+
+        // A target level with the owner lies at 0 degrees.
+        enemy.target = FightTests.Unit(4f);
+        IsTargetInAngle angle = new IsTargetInAngle { Owner = tree, angleMin = new SharedFloat { Value = -10f }, angleMax = new SharedFloat { Value = 10f } };
+        angle.OnAwake();
+        Assert.Equal(TaskStatus.Success, angle.OnUpdate());
     }
 }

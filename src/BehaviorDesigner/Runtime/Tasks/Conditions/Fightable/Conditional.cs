@@ -42,9 +42,9 @@ namespace BehaviorDesigner.Runtime.Tasks.Conditions.Fightable
                         if (list[i].GetPosition().y - _fighatbleEntity.GetPosition().y < 1.5f)
                         {
                             
-                            // Enemies read flipX the other way round: for an enemy flipX true
-                            // means facing +x, while for everyone else flipX false does.
-                            if (_fighatbleEntity.spriteRenderer.flipX)
+                            // flipX true means facing -x, as the alert checks set it when the
+                            // target lies to the left.
+                            if (!_fighatbleEntity.spriteRenderer.flipX)
                             {
 
                                 if (_fighatbleEntity.GetPosition().x < list[i].GetPosition().x)

@@ -38,7 +38,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Conditions.Fightable
             var dir = _fighatbleEntity.target.GetPosition() - _fighatbleEntity.GetPosition();
             // Vector3.Angle is unsigned (0 to 180), so the sign is restored from dir.y below.
             var angle = Vector3.Angle(new Vector3(1, 0, 0), dir);
-            if(dir.y > 0)
+            if(dir.y >= 0)
             {
                 if(angle > angleMin.Value && angle < angleMax.Value)
                 {
@@ -54,8 +54,6 @@ namespace BehaviorDesigner.Runtime.Tasks.Conditions.Fightable
                     return TaskStatus.Success;
                 }
             }
-            // A target exactly level (dir.y == 0) matches neither branch and always fails, even at
-            // 0 or 180 degrees.
             return TaskStatus.Failure;
         }
     }
