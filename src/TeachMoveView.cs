@@ -30,15 +30,14 @@ public class TeachMoveView : BaseView
     /// </summary>
     public void InitValue()
     {
-        // Read before the hand is repositioned, so the sweep starts from where the image was
-        // placed in the layout.
-        _originalPosition = moveImage.transform.position;
         titleText.text = TranslateConfig.GetLValue(2002);
         Vector2 v = Camera.main.WorldToScreenPoint(targetTransform.position);
         float x = v.x * Main.GetInstance().mainCanvasRectTransform.rect.width / Screen.width;
         float y = v.y * Main.GetInstance().mainCanvasRectTransform.rect.height / Screen.height;
         var rectTransform =  moveImage.GetComponent<RectTransform>();
         rectTransform.anchoredPosition = new Vector2(x, y);
+        // Read after the hand is placed, so each sweep starts from the target's spot.
+        _originalPosition = moveImage.transform.position;
     }
 
     private bool _hideHand;
