@@ -52,7 +52,7 @@ namespace Valsania.Entity
             _laserController.SetPosition(0, transform.position);
             _currentIndex = 0;
             _laserState = LaserState.Wait;
-            List<CharacterEntity> targetList = Main.GetEntityManager().GetTargets(true);
+            List<CharacterEntity> targetList = Main.GetEntityManager().GetTargets(!owner.isEnemy);
 
             // Walks backwards so RemoveAt doesn't skip entries.
             for (int i = targetList.Count - 1; i >= 0; i--)
